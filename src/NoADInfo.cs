@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class NoADInfo : BaseSaveInfo {
+    public bool hasBought;
+
+    public override void InitDefault() {
+        hasBought = false;
+    }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class SignupTutorialInfo : BaseSaveInfo {
+    public bool hasShownTutorial;
+
+    public override void InitDefault() {
+        hasShownTutorial = false;
+        base.InitDefault();
+    }
+}
