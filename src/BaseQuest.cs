@@ -1,6 +1,7 @@
 using CFramework;
 using System;
 using System.Numerics;
+using Vector3 = UnityEngine.Vector3;
 using UnityEngine;
 
 /// <summary>

@@ -89,7 +89,7 @@ public class ConfigPanel : UIObject
         Mgr.analyMgr.Event(enable ? "Data_PerspectiveView"  : "Data_DefaultView");
 
         // Skipped when no camera controller is in the scene, but the setting is still saved.
-        var screenCom = FindObjectOfType<ScreenControlCom>();
+        var screenCom = GameObject.FindObjectOfType<ScreenControlCom>();
         if (screenCom != null)
         {
             screenCom.isOrthographic = !enable;

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using GameCommon;
 using System.Numerics;
+using Vector3 = UnityEngine.Vector3;
 
 /// <summary>
 /// Static entry point over a single QuestModel; Init must run before any other call, or model is

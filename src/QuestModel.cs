@@ -3,6 +3,7 @@ using UnityEngine;
 using GameCommon;
 using System;
 using System.Numerics;
+using Vector3 = UnityEngine.Vector3;
 
 /// <summary>
 /// Keeps the active quest objects in step with their saved QuestProgress entries; both lists must

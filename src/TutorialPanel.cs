@@ -115,7 +115,7 @@ public class TutorialPanel : UIObject
 		}
 	}
 
-	public void ShowMask(bool flag, bool showHand)
+	public void ShowMask(bool flag = true, bool showHand = false)
 	{
 		// The hand shows only when the mask is off and showHand is set.
 		m_panel.HandGo.SetActive(!flag & showHand);
@@ -145,7 +145,7 @@ public class TutorialPanel : UIObject
 		finishCb?.Invoke();
 	}
 
-	public void ShowInfoContainer(bool flag)
+	public void ShowInfoContainer(bool flag = true)
 	{
 		m_panel.BottomInfoContainer.SetActive(flag);
 	}
