@@ -224,7 +224,58 @@ namespace UnityEngine {
     }
 
     // ---- plain components ----
-    public class Collider : Component { public bool enabled { get; set; } = true; }
+    /// <summary>A box around its object (size 1 by default, scaled with it).</summary>
+    public class Collider : Component {
+        public bool enabled { get; set; } = true;
+        public Vector3 center { get; set; }
+        public Vector3 size { get; set; } = Vector3.one;
+    }
+    public class BoxCollider : Collider { }
+
+    public struct Ray {
+        public Vector3 origin, direction;
+        public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
+    }
+    public struct RaycastHit {
+        public Vector3 point;
+        public float distance;
+        public Collider collider;
+        public Transform transform { get { return collider.transform; } }
+    }
+
+    /// <summary>Rays against the colliders' boxes (axis-aligned, in world space).</summary>
+    public static class Physics {
+        public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance = float.PositiveInfinity, int layerMask = -1) {
+            hit = default(RaycastHit);
+            float best = maxDistance;
+            foreach (var c in Object.FindObjectsOfType<Collider>()) {
+                if (!c.enabled || (layerMask & (1 << c.gameObject.layer)) == 0) continue;
+                Vector3 half = Vector3.Scale(c.size, c.transform.lossyScale) * 0.5f;
+                Vector3 mid = c.transform.position + c.center;
+                if (HitBox(ray, mid - half, mid + half, out float d) && d < best) {
+                    best = d;
+                    hit = new RaycastHit { point = ray.origin + ray.direction * d, distance = d, collider = c };
+                }
+            }
+            return hit.collider != null;
+        }
+        private static bool HitBox(Ray r, Vector3 min, Vector3 max, out float dist) {
+            float tmin = 0, tmax = float.PositiveInfinity;
+            float[] o = { r.origin.x, r.origin.y, r.origin.z }, d = { r.direction.x, r.direction.y, r.direction.z };
+            float[] lo = { min.x, min.y, min.z }, hi = { max.x, max.y, max.z };
+            for (int i = 0; i < 3; i++) {
+                if (Math.Abs(d[i]) < 1e-8f) {
+                    if (o[i] < lo[i] || o[i] > hi[i]) { dist = 0; return false; }
+                    continue;
+                }
+                float t1 = (lo[i] - o[i]) / d[i], t2 = (hi[i] - o[i]) / d[i];
+                tmin = Math.Max(tmin, Math.Min(t1, t2));
+                tmax = Math.Min(tmax, Math.Max(t1, t2));
+            }
+            dist = tmin;
+            return tmin <= tmax;
+        }
+    }
     public class Renderer : Component {
         public bool enabled { get; set; } = true;
         public Material material { get; set; } = new Material();
@@ -270,6 +321,10 @@ namespace UnityEngine {
         public Vector3 ScreenToWorldPoint(Vector3 s) {
             return transform.TransformPoint(new Vector3((s.x - Screen.width / 2f) / 100f, (s.y - Screen.height / 2f) / 100f, s.z));
         }
+        /// <summary>The ray along the camera's forward through that screen point.</summary>
+        public Ray ScreenPointToRay(Vector3 s) {
+            return new Ray(ScreenToWorldPoint(new Vector3(s.x, s.y, -1000f)), transform.forward);
+        }
     }
     public static class RectTransformUtility {
         public static Vector2 WorldToScreenPoint(Camera cam, Vector3 p) {
@@ -312,6 +367,31 @@ namespace UnityEngine.SceneManagement {
 namespace UnityEngine.EventSystems {
     /// <summary>The base of the UI components.</summary>
     public class UIBehaviour : MonoBehaviour { }
+
+    public class PointerEventData {
+        public Vector2 position;
+    }
+    public interface IPointerDownHandler { void OnPointerDown(PointerEventData eventData); }
+    public interface IPointerUpHandler { void OnPointerUp(PointerEventData eventData); }
+    public interface IPointerClickHandler { void OnPointerClick(PointerEventData eventData); }
+
+    /// <summary>Delivers a finger's tap on a UI object, as the engine's event system does: pointer
+    /// down, up and click to the object's handlers, and a click to an interactable Button.</summary>
+    public static class EventSystem {
+        /// <summary>False when the object is hidden or its button is not interactable.</summary>
+        public static bool Tap(GameObject go) {
+            if (go == null || !go.activeInHierarchy) return false;
+            var data = new PointerEventData { position = Input.mousePosition };
+            foreach (var h in go.GetComponents<IPointerDownHandler>()) h.OnPointerDown(data);
+            foreach (var h in go.GetComponents<IPointerUpHandler>()) h.OnPointerUp(data);
+            foreach (var h in go.GetComponents<IPointerClickHandler>()) h.OnPointerClick(data);
+            var button = go.GetComponent<UnityEngine.UI.Button>();
+            if (button == null) return go.GetComponents<IPointerClickHandler>().Length > 0;
+            if (!button.interactable || !button.enabled) return false;
+            button.onClick.Invoke();
+            return true;
+        }
+    }
 }
 
 namespace UnityEngine.Events {

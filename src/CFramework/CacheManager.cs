@@ -1,0 +1,31 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace CFramework {
+    /// <summary>
+    /// Preloads the assets a scene asks for before it starts. Loading from Resources is done at
+    /// once, so a request (an empty one too) is finished when PreLoadAssetBundle returns.
+    /// </summary>
+    public class CacheManager : ICacheManager {
+        private int requested;
+        private int loaded;
+
+        public void PreLoadAssetBundle(Dictionary<eAssetType, List<string>> assets) {
+            foreach (KeyValuePair<eAssetType, List<string>> pair in assets) {
+                foreach (string name in pair.Value) {
+                    requested++;
+                    Resources.Load(AssetManager.GetPath(pair.Key, name));
+                    loaded++;
+                }
+            }
+        }
+
+        public bool IsLoadingAsset() {
+            return loaded < requested;
+        }
+
+        public float GetLoadingProgress() {
+            return requested == 0 ? 1f : loaded / (float)requested;
+        }
+    }
+}
