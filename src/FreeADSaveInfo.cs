@@ -2,7 +2,7 @@
 /// How many small thief and quick-coin claims remain without a video.
 /// </summary>
 public class FreeADSaveInfo : BaseSaveInfo {
-    public const int FREE_TIMES = 3;
+    private const int FREE_TIMES = 3;
 
     public int freeThiefTime;
     public int freeQuickCoinTime;

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 /// and shops here are the objects the town and shop models wrap.
 /// </summary>
 public class PlayerInfo : BaseSaveInfo {
-    public const string START_COIN = "1000";
+    private const string START_COIN = "1000";
 
     public int currentTownId;
     public TownInfo[] towns;

@@ -35,7 +35,10 @@ namespace UnityEngine {
 
         /// <summary>Destroys every object and clears the loop, the clock and the scene builders.</summary>
         public static void Reset() {
-            foreach (var go in s_objects.ToArray()) go.m_destroyed = true;
+            foreach (var go in s_objects.ToArray()) {
+                go.m_destroyed = true;
+                foreach (var c in go.m_components) c.m_destroyed = true;
+            }
             s_objects.Clear();
             s_destroyQueue.Clear();
             s_coroutines.Clear();
@@ -286,7 +289,7 @@ namespace UnityEngine {
             if (from is Behaviour fb) ((Behaviour)to).enabled = fb.enabled;
             for (Type t = from.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Component); t = t.BaseType) {
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-                    if (f.IsInitOnly || f.IsNotSerialized) continue;
+                    if (f.IsInitOnly || f.GetCustomAttribute<NonSerializedAttribute>() != null) continue;
                     if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
                     f.SetValue(to, Remap(f.GetValue(from), map));
                 }

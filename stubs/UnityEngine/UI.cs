@@ -6,7 +6,9 @@ using UnityEngine.EventSystems;
 namespace UnityEngine.UI {
     public class Graphic : UIBehaviour {
         public virtual Color color { get; set; } = Color.white;
-        public virtual Material material { get; set; }
+        private Material m_Material;
+        /// <summary>Each graphic starts with a material of its own, as with the engine's default.</summary>
+        public virtual Material material { get { return m_Material ?? (m_Material = new Material()); } set { m_Material = value; } }
         public RectTransform rectTransform { get { return (RectTransform)transform; } }
     }
 

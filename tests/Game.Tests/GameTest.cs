@@ -1,0 +1,52 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test starts on a fresh save folder and an empty engine; Restart keeps the save.
+/// </summary>
+public abstract class GameTest
+{
+    protected readonly string saveDir = Path.Combine(Path.GetTempPath(), "idle-town-test-" + Guid.NewGuid().ToString("N"));
+
+    protected GameTest()
+    {
+        Environment.SetEnvironmentVariable("GAME_DATA_PATH", saveDir);
+        Debug.echo = false;
+        Application.systemLanguage = SystemLanguage.English;
+        Restart();
+    }
+
+    /// <summary>
+    /// The app is killed: every object and listener is gone, the saves stay.
+    /// </summary>
+    protected static void Restart()
+    {
+        EngineLoop.Reset();
+        EvtDispatcher.Clear();
+    }
+
+    /// <summary>
+    /// Mgr.inst.Init up to its callback, as S0_InitScene runs it.
+    /// </summary>
+    protected static void BootManagers()
+    {
+        bool done = false;
+        Mgr.inst.Init(() => done = true);
+        Assert.True(EngineLoop.RunUntil(() => done, 10), "managers did not start");
+    }
+
+    /// <summary>
+    /// The start example's path: scenes registered, S0_InitScene, until the game state runs.
+    /// </summary>
+    protected static S1_GameScene StartGame()
+    {
+        HostScenes.Start();
+        Assert.True(EngineLoop.RunUntil(() => Mgr.uiMgr != null && Mgr.uiMgr.Get<GamePanel>() != null
+            && UnityEngine.Object.FindObjectOfType<S1_GameScene>()?.GetCurrentState() is S1_GameSceneStartState, 30), "game did not start");
+        return UnityEngine.Object.FindObjectOfType<S1_GameScene>();
+    }
+}
