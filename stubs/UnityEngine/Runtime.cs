@@ -227,8 +227,8 @@ namespace UnityEngine {
     /// <summary>A box around its object (size 1 by default, scaled with it).</summary>
     public class Collider : Component {
         public bool enabled { get; set; } = true;
-        public Vector3 center { get; set; }
-        public Vector3 size { get; set; } = Vector3.one;
+        public Vector3 center;
+        public Vector3 size = Vector3.one;
     }
     public class BoxCollider : Collider { }
 

@@ -11,7 +11,7 @@ using System.Threading;
 /// protobuf-net where StaticProtoDataManager reads it.
 /// Usage: TableExport [tablesDir] [outFile]
 /// </summary>
-public static class Program
+public static class TableExport
 {
     public static int Main(string[] args)
     {
