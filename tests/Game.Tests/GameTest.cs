@@ -49,4 +49,16 @@ public abstract class GameTest
             && UnityEngine.Object.FindObjectOfType<S1_GameScene>()?.GetCurrentState() is S1_GameSceneStartState, 30), "game did not start");
         return UnityEngine.Object.FindObjectOfType<S1_GameScene>();
     }
+
+    /// <summary>
+    /// A player who has seen the new-player tutorial starts the game.
+    /// </summary>
+    protected static S1_GameScene StartReturningPlayer()
+    {
+        BootManagers();
+        SaveStatic.SetShowNewTutorial(true);
+        Mgr.saveMgr.AutoSave();
+        Restart();
+        return StartGame();
+    }
 }
