@@ -23,13 +23,12 @@ public class ScreenControlCom : MonoBehaviour {
     }
 
     /// <summary>
-    /// true: the tutorial holds the camera; false: back to the player, taps allowed again.
+    /// true: the tutorial holds the camera and taps wait for its canClick; false: back to the
+    /// player, taps allowed again.
     /// </summary>
     public void ControlCam(bool tutorial) {
         tutorialControl = tutorial;
-        if (!tutorial) {
-            canClick = true;
-        }
+        canClick = !tutorial;
     }
 
     public void Zoom(float scale) {
@@ -59,7 +58,8 @@ public class ScreenControlCom : MonoBehaviour {
     private void Update() {
         if (Input.GetMouseButtonDown(0)) {
             lastMousePos = Input.mousePosition;
-            if (!tutorialControl || canClick) {
+            // A popup's mask covers the town, so the tap stays on the UI.
+            if ((!tutorialControl || canClick) && !Mgr.uiMgr.HasMask()) {
                 Tap(Input.mousePosition);
             }
         } else if (Input.GetMouseButton(0) && !tutorialControl) {

@@ -141,6 +141,13 @@ namespace CFramework {
             }
         }
 
+        /// <summary>
+        /// True while a popup's mask covers the screen.
+        /// </summary>
+        public bool HasMask() {
+            return m_masks.Count > 0;
+        }
+
         public Camera GetUICam() {
             return m_uiCam;
         }
