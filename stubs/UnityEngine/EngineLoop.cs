@@ -8,6 +8,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 
 namespace UnityEngine {
     public static class EngineLoop {
@@ -21,6 +22,18 @@ namespace UnityEngine {
         private static readonly Dictionary<string, Action> s_sceneBuilders = new Dictionary<string, Action>();
         private static readonly List<KeyValuePair<AsyncOperation, Action>> s_sceneLoads = new List<KeyValuePair<AsyncOperation, Action>>();
         private static readonly Dictionary<string, MethodInfo> s_methods = new Dictionary<string, MethodInfo>();
+        private static LoopContext s_context = new LoopContext();
+
+        private sealed class LoopContext : SynchronizationContext {
+            private readonly System.Collections.Concurrent.ConcurrentQueue<KeyValuePair<SendOrPostCallback, object>> m_posted =
+                new System.Collections.Concurrent.ConcurrentQueue<KeyValuePair<SendOrPostCallback, object>>();
+            public override void Post(SendOrPostCallback d, object state) { m_posted.Enqueue(new KeyValuePair<SendOrPostCallback, object>(d, state)); }
+            public override void Send(SendOrPostCallback d, object state) { d(state); }
+            internal void RunPosted() {
+                int n = m_posted.Count;
+                while (n-- > 0 && m_posted.TryDequeue(out var item)) item.Key(item.Value);
+            }
+        }
 
         /// <summary>Runs once a frame after the scripts' Update (tweens, nav agents).</summary>
         internal static event Action onFrame;
@@ -51,6 +64,7 @@ namespace UnityEngine {
             frameCount = 0;
             hasQuit = false;
             DG.Tweening.TweenRunner.Clear();
+            s_context = new LoopContext();
         }
 
         public static void RegisterScene(string name, Action build) { s_sceneBuilders[name] = build; }
@@ -73,6 +87,9 @@ namespace UnityEngine {
         }
 
         public static void Step() {
+            // Like the engine, await continuations come back to the loop's thread, run at a frame.
+            if (SynchronizationContext.Current != s_context) SynchronizationContext.SetSynchronizationContext(s_context);
+            s_context.RunPosted();
             frameCount++;
             Time.Advance(frameSeconds);
             var next = s_nextFrame.ToArray();

@@ -51,6 +51,24 @@ public abstract class GameTest
     }
 
     /// <summary>
+    /// Steps frames until the condition holds; for waits the game counts in real time (awaits).
+    /// </summary>
+    protected static bool RunRealTime(Func<bool> done, float maxSeconds = 5f)
+    {
+        var watch = System.Diagnostics.Stopwatch.StartNew();
+        while (!done())
+        {
+            if (watch.Elapsed.TotalSeconds > maxSeconds)
+            {
+                return false;
+            }
+            EngineLoop.Step();
+            System.Threading.Thread.Sleep(5);
+        }
+        return true;
+    }
+
+    /// <summary>
     /// A player who has seen the new-player tutorial starts the game.
     /// </summary>
     protected static S1_GameScene StartReturningPlayer()

@@ -1,0 +1,190 @@
+using System.Numerics;
+using Vector3 = UnityEngine.Vector3;
+using CFramework;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using Xunit;
+
+// The panels (issue 6): each job from its start in the running game, through the panel's buttons.
+public class PanelTests : GameTest
+{
+    private static void Tap(Component c)
+    {
+        Assert.True(EventSystem.Tap(c.gameObject), "could not press " + c.name);
+        EngineLoop.Step();
+    }
+
+    [Fact]
+    public void ShopInfoUpgradesAreBoughtWithCoinsAndBlockedWithout()
+    {
+        StartReturningPlayer();
+        Assert.True(Device.TapScene("Root/Logic/Bakery"));
+        ShopInfoPanel panel = Mgr.uiMgr.Get<ShopInfoPanel>();
+        Assert.NotNull(panel);
+        BigInteger coins = SaveStatic.GetCoin();
+        BigInteger cost = SaveStatic.GetCurrentShopUpgradeCost(0);
+
+        Tap(panel.GetUpgradeBtnTransform());
+        Assert.Equal(2, SaveStatic.GetShopLv(0));
+        Assert.Equal(coins - cost, SaveStatic.GetCoin());
+
+        SaveStatic.SetCoin(0);
+        EngineLoop.Step();
+        Assert.False(EventSystem.Tap(panel.GetUpgradeBtnTransform().gameObject));
+        Assert.Equal(2, SaveStatic.GetShopLv(0));
+
+        SaveStatic.SetCoin(100000);
+        EngineLoop.Step();
+        foreach (ShopInfoUpgradeItemCom row in panel.m_panel.GetComponentsInChildren<ShopInfoUpgradeItemCom>())
+        {
+            if (row.itemNameTxt.text == Mgr.localizationMgr.GetStr("ShopInfoPanelHire"))
+            {
+                Tap(row.btn);
+            }
+        }
+        Assert.Equal(2, SaveStatic.GetShopSellerNum(0));
+
+        Tap(panel.m_panel.CloseBtn);
+        Assert.Null(Mgr.uiMgr.Get<ShopInfoPanel>());
+    }
+
+    [Fact]
+    public void TheForSaleShopIsBoughtAndStartsWorking()
+    {
+        StartReturningPlayer();
+        Assert.True(Device.TapScene("Root/Logic/Weapon"));
+        SingleShopUnlockPanel panel = Mgr.uiMgr.Get<SingleShopUnlockPanel>();
+        BigInteger cost = SaveStatic.GetShopModelById(1).GetUnlockCostBigInt();
+        BigInteger coins = SaveStatic.GetCoin();
+
+        Tap(panel.m_panel.YesBtn);
+
+        Assert.Null(Mgr.uiMgr.Get<SingleShopUnlockPanel>());
+        Assert.True(SaveStatic.GetShopModelById(1).IsOpen());
+        Assert.Equal(coins - cost, SaveStatic.GetCoin());
+        SaveStatic.SetShopStock(1, 0);
+        EngineLoop.Run(SaveStatic.GetCurrentProduceSecByShopId(1) + 0.5f);
+        Assert.True(SaveStatic.GetShopStock(1) > 0 || SaveStatic.GetShopModelById(1).GetCurrentQueueNum() > 0);
+    }
+
+    [Fact]
+    public void TheTownHallUnlocksShopsInOrderAndRaisesTheTraffic()
+    {
+        StartReturningPlayer();
+        Assert.True(Device.TapScene("Root/Logic/TownHall"));
+        ShopUnlockPanel panel = Mgr.uiMgr.Get<ShopUnlockPanel>();
+        Assert.NotNull(panel);
+        int ppm = SaveStatic.GetCurrentPersonNum();
+
+        Tap(panel.GetTownUpgradePersonBtnTransform());
+        Assert.Equal(1, SaveStatic.GetPersonLv());
+        Assert.True(SaveStatic.GetCurrentPersonNum() > ppm);
+
+        SaveStatic.SetCoin(1000000);
+        Assert.False(panel.m_panel.GetComponentsInChildren<ShopUnlockItemCom>()[2].buyBtn.interactable);
+        Tap(panel.GetUnlockShopBtnTransform());
+        Assert.True(SaveStatic.GetShopModelById(1).IsOpen());
+        Assert.False(SaveStatic.GetShopModelById(2).IsOpen());
+    }
+
+    [Fact]
+    public void TownInfoShowsTheTownAndOneRowPerOpenShop()
+    {
+        StartReturningPlayer();
+        EngineLoop.Run(5f);
+        Assert.True(Device.ClickUI("GamePanel/Bottom/TownBtn"));
+        TownInfoPanel panel = Mgr.uiMgr.Get<TownInfoPanel>();
+
+        Assert.Equal(5, panel.attributes.Count);
+        Assert.Single(panel.shopInfos);
+        Assert.Contains(SaveStatic.GetCurrentPersonNum().ToString(), panel.attributes[1].attributeValueTxt.text);
+        Tap(panel.m_panel.CloseBtn);
+        Assert.Null(Mgr.uiMgr.Get<TownInfoPanel>());
+    }
+}
+
+public class PanelTests2 : GameTest
+{
+    private static void Tap(Component c)
+    {
+        Assert.True(EventSystem.Tap(c.gameObject), "could not press " + c.name);
+        EngineLoop.Step();
+    }
+
+    [Fact]
+    public void BuyingTheNextTownLoadsItsSceneAndResetsTheCoins()
+    {
+        StartReturningPlayer();
+        TownCom oldTown = Object.FindObjectOfType<TownCom>();
+        SaveStatic.SetCoin(SaveStatic.GetTownById(1).GetUnlockCost() + 5);
+        Assert.True(Device.ClickUI("GamePanel/Top/TownUnlockBtn"));
+        TownUnlockPanel panel = Mgr.uiMgr.Get<TownUnlockPanel>();
+        TownUnlockItemCom buyable = System.Array.Find(panel.m_panel.GetComponentsInChildren<TownUnlockItemCom>(), i => i.buyBtn.interactable && i.buyBtn.gameObject.activeInHierarchy);
+
+        Tap(buyable.buyBtn);
+
+        Assert.NotNull(Mgr.uiMgr.Get<CloudPanel>());
+        Assert.Equal(1, SaveStatic.GetCurrentTownId());
+        Assert.True(EngineLoop.RunUntil(() => Object.FindObjectOfType<S1_GameScene>()?.GetCurrentState() is S1_GameSceneStartState
+            && oldTown == null && Mgr.uiMgr.Get<GamePanel>() != null, 30));
+        Assert.Equal(20000, (int)SaveStatic.GetCoin());
+        Assert.True(Object.FindObjectOfType<TownCom>().isInited);
+    }
+
+    [Fact]
+    public void DiamondUpgradesCostDiamondsAndRaiseTheirLevel()
+    {
+        StartReturningPlayer();
+        SaveStatic.SetDiamond(100);
+        Assert.True(Device.ClickUI("GamePanel/Bottom/DiamondUpgradeBtn"));
+        DiamondUpgradePanel panel = Mgr.uiMgr.Get<DiamondUpgradePanel>();
+        DiamondUpgradeItemCom item = System.Array.Find(panel.m_panel.GetComponentsInChildren<DiamondUpgradeItemCom>(), i => i.diamondType == eDiamondType.AllShopProfitUp);
+        int cost = SaveStatic.GetDiamondModel().GetCurrentDiamondCost(eDiamondType.AllShopProfitUp);
+
+        Tap(item.upgradeBtn);
+        Assert.Equal(1, SaveStatic.GetDiamondModel().GetLv(eDiamondType.AllShopProfitUp));
+        Assert.Equal(100 - cost, SaveStatic.GetDiamond());
+
+        SaveStatic.SetDiamond(0);
+        EngineLoop.Step();
+        EventSystem.Tap(item.upgradeBtn.gameObject);
+        Assert.Equal(1, SaveStatic.GetDiamondModel().GetLv(eDiamondType.AllShopProfitUp));
+    }
+
+    [Fact]
+    public void TheTopBarCreditsRewardsAfterTheirFlightAndListsIncomePerShop()
+    {
+        StartReturningPlayer();
+        System.Numerics.BigInteger coins = SaveStatic.GetCoin();
+        EvtDispatcher.Trigger(Events.OnCoinAnim, Vector3.zero, (System.Numerics.BigInteger)50);
+        EvtDispatcher.Trigger(Events.OnDiamondAnim, Vector3.zero, 3);
+
+        Assert.True(RunRealTime(() => SaveStatic.GetDiamond() == 3 && SaveStatic.GetCoin() >= coins + 50));
+
+        TopBarPanel top = Mgr.uiMgr.Get<TopBarPanel>();
+        Tap(top.m_panel.CoinBtn);
+        Assert.True(top.m_panel.ProfitGo.activeSelf);
+        Assert.Contains("/min", string.Join(" ", System.Array.ConvertAll(top.m_panel.ProfitGo.GetComponentsInChildren<UnityEngine.UI.Text>(), t => t.text)));
+    }
+
+    [Fact]
+    public void AFinishedQuestIsClaimedOnceAndTheNextStarts()
+    {
+        StartReturningPlayer();
+        SaveStatic.SetShopLv(5, 0);
+        Assert.True(QuestHandler.GetQuestById(0).IsFinish());
+        Assert.True(Device.ClickUI("GamePanel/Top/QuestBtn"));
+        QuestPanel panel = Mgr.uiMgr.Get<QuestPanel>();
+        QuestItemCom row = System.Array.Find(panel.m_panel.GetComponentsInChildren<QuestItemCom>(), i => i.id == 0);
+        var rewards = new System.Collections.Generic.List<object>();
+        EvtDispatcher.AddListener(Events.OnCoinAnim, a => rewards.Add(a[1]));
+
+        Tap(row.getBtn);
+
+        Assert.Equal(new object[] { (System.Numerics.BigInteger)100 }, rewards);
+        Assert.DoesNotContain(QuestHandler.GetCurrentQuest(), q => q.id == 0);
+        Assert.Contains(QuestHandler.GetCurrentQuest(), q => q.id == 3);
+        Assert.False(row.getBtn.interactable);
+        Assert.Equal(3, panel.m_panel.GetComponentsInChildren<QuestItemCom>().Length);
+    }
+}
