@@ -449,6 +449,11 @@ public class GamePanel : UIObject
             {
                 ShowQuestComplete();
             }
+            // Asks for a rating once the next-rate time has passed, until the player has rated.
+            if (!HasOtherUI() && !PlayerStatic.HasRateUs() && System.DateTime.Now > PlayerStatic.GetNextRateUsTime())
+            {
+                Mgr.uiMgr.Add<RateusPanel>(true);
+            }
 
             // Set only after RefreshQuickIcons has used the old value, so the gap it received is
             // the one just consumed. Moving this line above that call would make every gap zero

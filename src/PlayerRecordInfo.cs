@@ -26,7 +26,8 @@ public class PlayerRecordInfo : BaseSaveInfo {
         installGameDate = now;
         lastLeaveGameDate = now;
         lastOpenGameDate = now;
-        nextRateUsDate = now;
+        // The first rating prompt comes a day after the install.
+        nextRateUsDate = TimeUtils.GetDateTimeStr(System.DateTime.Now.AddDays(1));
         lastSignupDate = "";
         hasNotification = true;
         tutorialRecord = new List<int>();

@@ -188,3 +188,81 @@ public class PanelTests2 : GameTest
         Assert.Equal(3, panel.m_panel.GetComponentsInChildren<QuestItemCom>().Length);
     }
 }
+
+public class MenuTests : GameTest
+{
+    private static void Tap(Component c)
+    {
+        Assert.True(EventSystem.Tap(c.gameObject), "could not press " + c.name);
+        EngineLoop.Step();
+    }
+
+    [Fact]
+    public void SettingsAreSavedAndApplied()
+    {
+        StartReturningPlayer();
+        Assert.True(Device.ClickUI("GamePanel/Top/ConfigBtn"));
+        ConfigPanel panel = Mgr.uiMgr.Get<ConfigPanel>();
+
+        Tap(panel.m_panel.soundToggle.btn);
+        Tap(panel.m_panel.musicToggle.btn);
+        Tap(panel.m_panel.perspectiveToggle.btn);
+
+        SettingInfo s = Mgr.saveMgr.Load<SettingInfo>();
+        Assert.False(s.sound);
+        Assert.False(s.bgm);
+        Assert.True(s.perspective);
+        Assert.False(Camera.main.orthographic);
+        Assert.False(Mgr.audioMgr.IsSoundOn());
+        Assert.Null(Mgr.audioMgr.currentMusic);
+    }
+
+    [Fact]
+    public void EscapeClosesOpenPanelsElseAsksToQuit()
+    {
+        StartReturningPlayer();
+        Assert.True(Device.ClickUI("GamePanel/Bottom/TownBtn"));
+        Device.PressKey(KeyCode.Escape);
+        Assert.Null(Mgr.uiMgr.Get<TownInfoPanel>());
+        Assert.Null(Mgr.uiMgr.Get<QuitPanel>());
+
+        Device.PressKey(KeyCode.Escape);
+        QuitPanel quit = Mgr.uiMgr.Get<QuitPanel>();
+        Assert.NotNull(quit);
+        Tap(quit.m_panel.LeaveBtn);
+        Assert.True(EngineLoop.hasQuit);
+    }
+
+    [Fact]
+    public void RateUsComesWhenDueAndFollowsTheStars()
+    {
+        StartReturningPlayer();
+        EngineLoop.Run(1f);
+        Assert.Null(Mgr.uiMgr.Get<RateusPanel>());
+        PlayerStatic.AddRateTimeAfterHour(-1);
+        EngineLoop.Run(1f);
+        RateusPanel panel = Mgr.uiMgr.Get<RateusPanel>();
+        Assert.NotNull(panel);
+
+        Tap(panel.m_panel.cancelBtn);
+        Assert.Null(Mgr.uiMgr.Get<RateusPanel>());
+        Assert.True(PlayerStatic.GetNextRateUsTime() > System.DateTime.Now);
+
+        PlayerStatic.AddRateTimeAfterHour(-1);
+        EngineLoop.Run(1f);
+        panel = Mgr.uiMgr.Get<RateusPanel>();
+        Tap(panel.m_panel.stars[2]);
+        Tap(panel.m_panel.rateBtn);
+        Assert.True(PlayerStatic.HasRateUs());
+        Assert.StartsWith("mailto:", Application.openedUrls[Application.openedUrls.Count - 1]);
+
+        Application.openedUrls.Clear();
+        PlayerStatic.SetHasRateUs(false);
+        PlayerStatic.AddRateTimeAfterHour(-1);
+        EngineLoop.Run(1f);
+        panel = Mgr.uiMgr.Get<RateusPanel>();
+        Tap(panel.m_panel.stars[4]);
+        Tap(panel.m_panel.rateBtn);
+        Assert.StartsWith("market://", Application.openedUrls[0]);
+    }
+}
