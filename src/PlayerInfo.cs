@@ -41,6 +41,8 @@ public class PlayerInfo : BaseSaveInfo {
         receive40GemsTime = "";
         stopDoubleRewardTime = "";
         nextGetSignupTime = "";
+        // No sign-up is running yet, so the army may come and ask.
+        hasGetSignupReward = true;
     }
 
     public List<TownInfo> GetAllTowns() {

@@ -176,8 +176,11 @@ public class SignupPanel : UIObject
     {
         // The flag is not checked here, so the doubled reward is paid whatever the ad result is.
         Mgr.adMgr.ShowRewardADOrNoADPass("RewardVideo_SignupX2Reward",((flag) => {
-            BigInteger coin = reward * 2;
-            GetMoney(coin,Vector3.zero);
+            if (flag)
+            {
+                BigInteger coin = reward * 2;
+                GetMoney(coin,Vector3.zero);
+            }
         }));
     } 
     void OnClickDiamond()
