@@ -15,7 +15,12 @@ public class ShopInfoPanel : UIObject
     public ShopInfoPanelCom m_panel;
     private ShopModel model;
     private List<GameObject> rows = new List<GameObject>();
+    /// <summary>
+    /// Made once and kept, so the tutorial's pointer stays on the same buttons; the other rows
+    /// are made anew on each refresh.
+    /// </summary>
     private ShopInfoUpgradeItemCom profitRow;
+    private ShopInfoUpgradeItemCom produceRow;
     /// <summary>
     /// Tutorial locks: only the profit button works, or not even that one.
     /// </summary>
@@ -43,6 +48,9 @@ public class ShopInfoPanel : UIObject
         EvtDispatcher.AddListener(Events.OnSellSecLvChange, OnDataChange);
         EvtDispatcher.AddListener(Events.OnDiamondShopItemLvChange, OnDataChange);
         Mgr.uiMgr.AddMask(this);
+        profitRow = AddRow(m_panel.UpgradePrefab);
+        produceRow = AddRow(m_panel.UpgradeSpdPrefab);
+        rows.Clear();
     }
 
     public void InitData(ShopModel m)
@@ -77,14 +85,12 @@ public class ShopInfoPanel : UIObject
         AddAttribute(eAttribute.Person, model.GetSellerNum() + "/" + model.GetMaxSNum());
         AddAttribute(eAttribute.Stock, model.GetStock() + "/" + model.GetCurrentMaxGoodStore());
 
-        profitRow = AddRow(m_panel.UpgradePrefab);
         profitRow.Set(Mgr.localizationMgr.GetStr("ShopInfoPanelProfit"), model.GetCurrentProductIcon(),
             SaveStatic.GetShopProfitById(id).GetNumStr(), Mgr.localizationMgr.GetStr("ShopInfoPanelUpgrade"),
             SaveStatic.GetCurrentShopUpgradeCost(id).GetNumStr(), lv.ToString(), OnClickUpgradeProfit);
         SetBuyable(profitRow, lv < model.GetMaxProfitLvl(), SaveStatic.GetCurrentShopUpgradeCost(id), !profitBtnDisabled);
 
         int produceLv = model.GetProduceSpdLv();
-        ShopInfoUpgradeItemCom produceRow = AddRow(m_panel.UpgradeSpdPrefab);
         produceRow.Set(Mgr.localizationMgr.GetStr("ShopInfoPanelProduce"), model.GetIcon(), "", Mgr.localizationMgr.GetStr("ShopInfoPanelUpgrade"),
             SaveStatic.GetProduceUpgradeCostByShopId(id).GetNumStr(), produceLv / (float)model.GetMaxProduceLv(), produceLv,
             SaveStatic.GetCurrentProduceSecByShopId(id), "", (produceLv * 100 / model.GetMaxProduceLv()).ToString(), OnClickUpgradeProduce);

@@ -22,11 +22,19 @@ public static class Device
         {
             return false;
         }
-        Input.mousePosition = Camera.main.WorldToScreenPoint(go.transform.position);
+        TapWorld(go.transform.position);
+        return true;
+    }
+
+    /// <summary>
+    /// A finger on the screen where that point of the town shows.
+    /// </summary>
+    public static void TapWorld(Vector3 point)
+    {
+        Input.mousePosition = Camera.main.WorldToScreenPoint(point);
         Input.PressMouseButton(0);
         EngineLoop.Step();
         Input.ReleaseMouseButton(0);
-        return true;
     }
 
     /// <summary>
