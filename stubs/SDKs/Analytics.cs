@@ -10,9 +10,12 @@ namespace Umeng {
         public static void StartWithAppKeyAndChannelId(string appKey, string channelId) { Analytics.appKey = appKey; }
         public static void SetLogEnabled(bool enabled) { }
         public static void Event(string eventId) { events.Add(eventId); Debug.Log("Umeng event " + eventId); }
+        /// <summary>Recorded as "id key=value,...".</summary>
         public static void Event(string eventId, Dictionary<string, string> attributes) {
-            events.Add(eventId);
-            Debug.Log("Umeng event " + eventId + (attributes == null ? "" : " " + string.Join(",", attributes)));
+            string e = eventId;
+            if (attributes != null) foreach (var kv in attributes) e += (e == eventId ? " " : ",") + kv.Key + "=" + kv.Value;
+            events.Add(e);
+            Debug.Log("Umeng event " + e);
         }
     }
 }

@@ -38,7 +38,7 @@ public class RewardTests : GameTest
         Assert.Equal(new[] { true, false, true }, results);
         Assert.Equal(1, finished);
         Assert.Equal(1, PlayerStatic.GetTodayWatchRewardADTime());
-        Assert.Contains("RewardVideo_Test", Umeng.Analytics.events);
+        Assert.Contains(Umeng.Analytics.events, e => e.StartsWith("RewardVideo_Test "));
     }
 
     [Fact]
