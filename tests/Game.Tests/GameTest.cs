@@ -30,6 +30,15 @@ public abstract class GameTest
     }
 
     /// <summary>
+    /// A finger on a UI widget, then one frame.
+    /// </summary>
+    protected static void Tap(Component c)
+    {
+        Assert.True(UnityEngine.EventSystems.EventSystem.Tap(c.gameObject), "could not press " + c.name);
+        EngineLoop.Step();
+    }
+
+    /// <summary>
     /// Mgr.inst.Init up to its callback, as S0_InitScene runs it.
     /// </summary>
     protected static void BootManagers()

@@ -8,12 +8,6 @@ using Xunit;
 // The panels (issue 6): each job from its start in the running game, through the panel's buttons.
 public class PanelTests : GameTest
 {
-    private static void Tap(Component c)
-    {
-        Assert.True(EventSystem.Tap(c.gameObject), "could not press " + c.name);
-        EngineLoop.Step();
-    }
-
     [Fact]
     public void ShopInfoUpgradesAreBoughtWithCoinsAndBlockedWithout()
     {
@@ -105,12 +99,6 @@ public class PanelTests : GameTest
 
 public class PanelTests2 : GameTest
 {
-    private static void Tap(Component c)
-    {
-        Assert.True(EventSystem.Tap(c.gameObject), "could not press " + c.name);
-        EngineLoop.Step();
-    }
-
     [Fact]
     public void BuyingTheNextTownLoadsItsSceneAndResetsTheCoins()
     {
@@ -191,12 +179,6 @@ public class PanelTests2 : GameTest
 
 public class MenuTests : GameTest
 {
-    private static void Tap(Component c)
-    {
-        Assert.True(EventSystem.Tap(c.gameObject), "could not press " + c.name);
-        EngineLoop.Step();
-    }
-
     [Fact]
     public void SettingsAreSavedAndApplied()
     {

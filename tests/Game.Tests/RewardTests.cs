@@ -10,12 +10,6 @@ using Vector3 = UnityEngine.Vector3;
 // Reward videos and rewards (issue 7): jobs 13-16 and 22 from the running game.
 public class RewardTests : GameTest
 {
-    private static void Tap(Component c)
-    {
-        Assert.True(EventSystem.Tap(c.gameObject), "could not press " + c.name);
-        EngineLoop.Step();
-    }
-
     [Fact]
     public void RewardVideosLoadShowAndRewardAndNoAdsOwnersPassWithoutOne()
     {
