@@ -12,6 +12,12 @@ using BigInteger = System.Numerics.BigInteger;
 /// </summary>
 public class ShopInfoPanel : UIObject
 {
+    /// <summary>
+    /// The changes that redraw the panel.
+    /// </summary>
+    private static readonly Events[] DATA_EVENTS = { Events.OnCoinChange, Events.OnShopLvChange, Events.OnProduceSpeedLvChange,
+        Events.OnSellerNumChange, Events.OnSellSecLvChange, Events.OnDiamondShopItemLvChange };
+
     public ShopInfoPanelCom m_panel;
     private ShopModel model;
     private List<GameObject> rows = new List<GameObject>();
@@ -41,12 +47,10 @@ public class ShopInfoPanel : UIObject
         m_panel.NextShopBtn.onClick.AddListener(OnClickNextShop);
         m_panel.ProductInfoBtn.onClick.AddListener(OnClickProductInfo);
         m_panel.CloseProductInfoBtn.onClick.AddListener(OnClickCloseProductInfo);
-        EvtDispatcher.AddListener(Events.OnCoinChange, OnDataChange);
-        EvtDispatcher.AddListener(Events.OnShopLvChange, OnDataChange);
-        EvtDispatcher.AddListener(Events.OnProduceSpeedLvChange, OnDataChange);
-        EvtDispatcher.AddListener(Events.OnSellerNumChange, OnDataChange);
-        EvtDispatcher.AddListener(Events.OnSellSecLvChange, OnDataChange);
-        EvtDispatcher.AddListener(Events.OnDiamondShopItemLvChange, OnDataChange);
+        foreach (Events e in DATA_EVENTS)
+        {
+            EvtDispatcher.AddListener(e, OnDataChange);
+        }
         Mgr.uiMgr.AddMask(this);
         profitRow = AddRow(m_panel.UpgradePrefab);
         produceRow = AddRow(m_panel.UpgradeSpdPrefab);
@@ -68,9 +72,10 @@ public class ShopInfoPanel : UIObject
     {
         int id = model.GetId();
         int lv = model.GetCurrentLv();
+        string profit = SaveStatic.GetShopProfitById(id).GetNumStr();
         m_panel.ShopNameTxt.text = model.GetName();
         m_panel.ShopLvTxt.text = Mgr.localizationMgr.GetStr("CommonLv") + "." + lv;
-        m_panel.ProfitTxt.text = SaveStatic.GetShopProfitById(id).GetNumStr();
+        m_panel.ProfitTxt.text = profit;
         m_panel.ProductNameTxt.text = model.GetCurrentProductName();
         m_panel.ProduceIconImg.sprite = Mgr.assetMgr.LoadFromResource<Sprite>(eAssetType.Texture, model.GetCurrentProductIcon());
         m_panel.MultiTxt.text = "x" + model.GetCurrentMulti().ToString("0");
@@ -85,34 +90,38 @@ public class ShopInfoPanel : UIObject
         AddAttribute(eAttribute.Person, model.GetSellerNum() + "/" + model.GetMaxSNum());
         AddAttribute(eAttribute.Stock, model.GetStock() + "/" + model.GetCurrentMaxGoodStore());
 
+        BigInteger profitCost = SaveStatic.GetCurrentShopUpgradeCost(id);
         profitRow.Set(Mgr.localizationMgr.GetStr("ShopInfoPanelProfit"), model.GetCurrentProductIcon(),
-            SaveStatic.GetShopProfitById(id).GetNumStr(), Mgr.localizationMgr.GetStr("ShopInfoPanelUpgrade"),
-            SaveStatic.GetCurrentShopUpgradeCost(id).GetNumStr(), lv.ToString(), OnClickUpgradeProfit);
-        SetBuyable(profitRow, lv < model.GetMaxProfitLvl(), SaveStatic.GetCurrentShopUpgradeCost(id), !profitBtnDisabled);
+            profit, Mgr.localizationMgr.GetStr("ShopInfoPanelUpgrade"),
+            profitCost.GetNumStr(), lv.ToString(), OnClickUpgradeProfit);
+        SetBuyable(profitRow, lv < model.GetMaxProfitLvl(), profitCost, !profitBtnDisabled);
 
         int produceLv = model.GetProduceSpdLv();
+        BigInteger produceCost = SaveStatic.GetProduceUpgradeCostByShopId(id);
         produceRow.Set(Mgr.localizationMgr.GetStr("ShopInfoPanelProduce"), model.GetIcon(), "", Mgr.localizationMgr.GetStr("ShopInfoPanelUpgrade"),
-            SaveStatic.GetProduceUpgradeCostByShopId(id).GetNumStr(), produceLv / (float)model.GetMaxProduceLv(), produceLv,
+            produceCost.GetNumStr(), produceLv / (float)model.GetMaxProduceLv(), produceLv,
             SaveStatic.GetCurrentProduceSecByShopId(id), "", (produceLv * 100 / model.GetMaxProduceLv()).ToString(), OnClickUpgradeProduce);
-        SetBuyable(produceRow, produceLv < model.GetMaxProduceLv(), SaveStatic.GetProduceUpgradeCostByShopId(id), !onlyProfitBtn);
+        SetBuyable(produceRow, produceLv < model.GetMaxProduceLv(), produceCost, !onlyProfitBtn);
 
         for (int i = 0; i < model.GetSellerNum(); i++)
         {
             int sellerId = i;
             int sellLv = SaveStatic.GetShopSellLv(id, sellerId);
+            BigInteger sellCost = SaveStatic.GetSellUpgradeCostByShopId(id, sellerId);
             ShopInfoUpgradeItemCom sellRow = AddRow(m_panel.UpgradeSpdPrefab);
             sellRow.Set(Mgr.localizationMgr.GetStr("ShopInfoPanelSeller") + (sellerId + 1), model.GetIcon(), "", Mgr.localizationMgr.GetStr("ShopInfoPanelUpgrade"),
-                SaveStatic.GetSellUpgradeCostByShopId(id, sellerId).GetNumStr(), sellLv / (float)model.GetMaxSellLv(), sellLv,
+                sellCost.GetNumStr(), sellLv / (float)model.GetMaxSellLv(), sellLv,
                 SaveStatic.GetCurrentSellSecByShopId(id, sellerId), "", (sellLv * 100 / model.GetMaxSellLv()).ToString(), () => OnClickUpgradeSell(sellerId));
-            SetBuyable(sellRow, sellLv < model.GetMaxSellLv(), SaveStatic.GetSellUpgradeCostByShopId(id, sellerId), !onlyProfitBtn);
+            SetBuyable(sellRow, sellLv < model.GetMaxSellLv(), sellCost, !onlyProfitBtn);
         }
 
         if (model.GetSellerNum() < model.GetMaxSNum())
         {
+            BigInteger hireCost = model.GetNextSellerPrice();
             ShopInfoUpgradeItemCom hireRow = AddRow(m_panel.UpgradePrefab);
             hireRow.Set(Mgr.localizationMgr.GetStr("ShopInfoPanelHire"), model.GetIcon(), "", Mgr.localizationMgr.GetStr("ShopInfoPanelHire"),
-                model.GetNextSellerPrice().GetNumStr(), "", OnClickHireSeller);
-            SetBuyable(hireRow, true, model.GetNextSellerPrice(), !onlyProfitBtn);
+                hireCost.GetNumStr(), "", OnClickHireSeller);
+            SetBuyable(hireRow, true, hireCost, !onlyProfitBtn);
         }
     }
 
@@ -288,12 +297,10 @@ public class ShopInfoPanel : UIObject
 
     public override void Close()
     {
-        EvtDispatcher.RemoveListener(Events.OnCoinChange, OnDataChange);
-        EvtDispatcher.RemoveListener(Events.OnShopLvChange, OnDataChange);
-        EvtDispatcher.RemoveListener(Events.OnProduceSpeedLvChange, OnDataChange);
-        EvtDispatcher.RemoveListener(Events.OnSellerNumChange, OnDataChange);
-        EvtDispatcher.RemoveListener(Events.OnSellSecLvChange, OnDataChange);
-        EvtDispatcher.RemoveListener(Events.OnDiamondShopItemLvChange, OnDataChange);
+        foreach (Events e in DATA_EVENTS)
+        {
+            EvtDispatcher.RemoveListener(e, OnDataChange);
+        }
         Mgr.uiMgr.CloseMask(this);
         base.Close();
         EvtDispatcher.Trigger(Events.OnShopInfoPanelClose);

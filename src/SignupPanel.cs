@@ -174,7 +174,6 @@ public class SignupPanel : UIObject
 
     void OnClickVideo()
     {
-        // The flag is not checked here, so the doubled reward is paid whatever the ad result is.
         Mgr.adMgr.ShowRewardADOrNoADPass("RewardVideo_SignupX2Reward",((flag) => {
             if (flag)
             {

@@ -72,16 +72,24 @@ public static class Device
     }
 
     /// <summary>
+    /// The panel on top, or null when none is open.
+    /// </summary>
+    private static Transform TopPanel()
+    {
+        List<string> panels = OpenPanels();
+        return panels.Count == 0 ? null : Mgr.uiMgr.GetRoot().Find(panels[panels.Count - 1]);
+    }
+
+    /// <summary>
     /// The texts the top panel shows.
     /// </summary>
     public static List<string> TopTexts()
     {
-        List<string> panels = OpenPanels();
-        if (panels.Count == 0)
+        Transform top = TopPanel();
+        if (top == null)
         {
             return new List<string>();
         }
-        Transform top = Mgr.uiMgr.GetRoot().Find(panels[panels.Count - 1]);
         return top.gameObject.GetComponentsInChildren<Text>().Where(x => x.text.Length > 0).Select(x => x.text).ToList();
     }
 
@@ -91,12 +99,11 @@ public static class Device
     public static List<string> Buttons()
     {
         var list = new List<string>();
-        List<string> panels = OpenPanels();
-        if (panels.Count == 0)
+        Transform top = TopPanel();
+        if (top == null)
         {
             return list;
         }
-        Transform top = Mgr.uiMgr.GetRoot().Find(panels[panels.Count - 1]);
         foreach (Button b in top.gameObject.GetComponentsInChildren<Button>())
         {
             if (b.interactable)

@@ -13,7 +13,6 @@ namespace CFramework {
         public const string RESOURCE = "resource";
 
         private bool soundOn = true;
-        private bool musicOn = true;
 
         /// <summary>
         /// The clips played so far, oldest first.
@@ -25,7 +24,7 @@ namespace CFramework {
         public void Init() {
             SettingInfo s = Mgr.saveMgr.Load<SettingInfo>();
             soundOn = s.sound;
-            EnableMusic(s.bgm);
+            currentMusic = s.bgm ? BGM : null;
         }
 
         public void PlayClickSound() {
@@ -48,7 +47,6 @@ namespace CFramework {
         }
 
         public void EnableMusic(bool enable) {
-            musicOn = enable;
             currentMusic = enable ? BGM : null;
             SettingInfo s = Mgr.saveMgr.Load<SettingInfo>();
             s.bgm = enable;

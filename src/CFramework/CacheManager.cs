@@ -7,25 +7,20 @@ namespace CFramework {
     /// once, so a request (an empty one too) is finished when PreLoadAssetBundle returns.
     /// </summary>
     public class CacheManager : ICacheManager {
-        private int requested;
-        private int loaded;
-
         public void PreLoadAssetBundle(Dictionary<eAssetType, List<string>> assets) {
             foreach (KeyValuePair<eAssetType, List<string>> pair in assets) {
                 foreach (string name in pair.Value) {
-                    requested++;
                     Resources.Load(AssetManager.GetPath(pair.Key, name));
-                    loaded++;
                 }
             }
         }
 
         public bool IsLoadingAsset() {
-            return loaded < requested;
+            return false;
         }
 
         public float GetLoadingProgress() {
-            return requested == 0 ? 1f : loaded / (float)requested;
+            return 1f;
         }
     }
 }
