@@ -13,16 +13,18 @@ using UnityEngine.UI;
 public static class Device
 {
     /// <summary>
-    /// A finger on the scene object at that path (e.g. "Root/Logic/Bakery"); false if none.
+    /// A finger on the active scene object at that path (e.g. "Root/Logic/Bakery"); false if none.
     /// </summary>
     public static bool TapScene(string path)
     {
-        GameObject go = GameObject.Find(path);
-        if (go == null || Camera.main == null)
+        int cut = path.IndexOf('/');
+        GameObject root = GameObject.Find("/" + (cut < 0 ? path : path.Substring(0, cut)));
+        Transform t = root == null ? null : Find(root.transform, cut < 0 ? "" : path.Substring(cut + 1));
+        if (t == null || !t.gameObject.activeInHierarchy || Camera.main == null)
         {
             return false;
         }
-        TapWorld(go.transform.position);
+        TapWorld(t.position);
         return true;
     }
 
@@ -43,7 +45,7 @@ public static class Device
     /// </summary>
     public static bool ClickUI(string path)
     {
-        Transform t = Mgr.uiMgr.GetRoot().Find(path);
+        Transform t = Find(Mgr.uiMgr.GetRoot(), path);
         bool done = t != null && EventSystem.Tap(t.gameObject);
         EngineLoop.Step();
         return done;
@@ -56,77 +58,79 @@ public static class Device
     }
 
     /// <summary>
+    /// The object at a path of names below from; "Name[2]" is the second of the siblings so named.
+    /// </summary>
+    public static Transform Find(Transform from, string path)
+    {
+        foreach (string part in path.Split(new[] { '/' }, System.StringSplitOptions.RemoveEmptyEntries))
+        {
+            int open = part.IndexOf('[');
+            string name = open < 0 ? part : part.Substring(0, open);
+            int place = open < 0 ? 1 : int.Parse(part.Substring(open + 1, part.Length - open - 2));
+            from = from.Cast<Transform>().Where(c => c.name == name).Skip(place - 1).FirstOrDefault();
+            if (from == null)
+            {
+                return null;
+            }
+        }
+        return from;
+    }
+
+    /// <summary>
     /// The open panels, bottom to top.
     /// </summary>
-    public static List<string> OpenPanels()
+    public static List<Transform> OpenPanels()
     {
-        var list = new List<string>();
+        var list = new List<Transform>();
         foreach (Transform t in Mgr.uiMgr.GetRoot())
         {
             if (t.gameObject.activeSelf && t.name != "Mask" && t.name != "UICamera")
             {
-                list.Add(t.name);
+                list.Add(t);
             }
         }
         return list;
     }
 
     /// <summary>
-    /// The panel on top, or null when none is open.
+    /// The texts a panel shows.
     /// </summary>
-    private static Transform TopPanel()
+    public static List<string> Texts(Transform panel)
     {
-        List<string> panels = OpenPanels();
-        return panels.Count == 0 ? null : Mgr.uiMgr.GetRoot().Find(panels[panels.Count - 1]);
+        return panel.gameObject.GetComponentsInChildren<Text>().Where(x => x.text.Length > 0).Select(x => x.text).ToList();
     }
 
     /// <summary>
-    /// The texts the top panel shows.
-    /// </summary>
-    public static List<string> TopTexts()
-    {
-        Transform top = TopPanel();
-        if (top == null)
-        {
-            return new List<string>();
-        }
-        return top.gameObject.GetComponentsInChildren<Text>().Where(x => x.text.Length > 0).Select(x => x.text).ToList();
-    }
-
-    /// <summary>
-    /// The buttons a player can press now in the top panel, by path from the UI root.
+    /// The buttons a player can press now in the open panels, by path from the UI root.
     /// </summary>
     public static List<string> Buttons()
     {
-        var list = new List<string>();
-        Transform top = TopPanel();
-        if (top == null)
-        {
-            return list;
-        }
-        foreach (Button b in top.gameObject.GetComponentsInChildren<Button>())
-        {
-            if (b.interactable)
-            {
-                list.Add(PathOf(b.transform));
-            }
-        }
-        return list;
+        return OpenPanels().SelectMany(p => p.gameObject.GetComponentsInChildren<Button>()).Where(b => b.interactable)
+            .Select(b => PathOf(b.transform)).ToList();
     }
 
+    /// <summary>
+    /// The path from the UI root; a name its siblings share gets its place among them ("Item[2]").
+    /// </summary>
     public static string PathOf(Transform t)
     {
-        string path = t.name;
-        for (Transform p = t.parent; p != null && p != Mgr.uiMgr.GetRoot(); p = p.parent)
+        string path = null;
+        for (; t != null && t != Mgr.uiMgr.GetRoot(); t = t.parent)
         {
-            path = p.name + "/" + path;
+            string name = t.name;
+            List<Transform> same = t.parent == null ? new List<Transform>() : t.parent.Cast<Transform>().Where(c => c.name == name).ToList();
+            if (same.Count > 1)
+            {
+                name += "[" + (same.IndexOf(t) + 1) + "]";
+            }
+            path = path == null ? name : name + "/" + path;
         }
         return path;
     }
 
     /// <summary>
     /// What a player sees: coins, diamonds, each open shop's stock and queue, people in town, open
-    /// panels and the top panel's texts.
+    /// panels and the texts of each.
     /// </summary>
     public static string Describe()
     {
@@ -141,8 +145,12 @@ public static class Device
             }
             sb.AppendLine("people in town " + town.GetActivePersonNum());
         }
-        sb.AppendLine("panels: " + string.Join(", ", OpenPanels()));
-        sb.AppendLine("texts: " + string.Join(" | ", TopTexts()));
+        List<Transform> panels = OpenPanels();
+        sb.AppendLine("panels: " + string.Join(", ", panels.Select(p => p.name)));
+        foreach (Transform p in panels)
+        {
+            sb.AppendLine("texts " + p.name + ": " + string.Join(" | ", Texts(p)));
+        }
         return sb.ToString();
     }
 }

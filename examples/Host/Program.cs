@@ -12,8 +12,22 @@ public static class Program
     public static int Main(string[] args)
     {
         Debug.echo = Environment.GetEnvironmentVariable("GAME_LOG") == "1";
+        string language = Environment.GetEnvironmentVariable("GAME_LANGUAGE");
+        if (!string.IsNullOrEmpty(language))
+        {
+            Application.systemLanguage = (SystemLanguage)Enum.Parse(typeof(SystemLanguage), language, true);
+        }
         HostScenes.Start();
         EngineLoop.RunUntil(() => Mgr.uiMgr != null && Mgr.uiMgr.Get<GamePanel>() != null, 60);
+        try
+        {
+            // As on a device, the game's first frame runs before the player's first input.
+            EngineLoop.Step();
+        }
+        catch (Exception e)
+        {
+            Console.WriteLine("error: " + e.Message);
+        }
         Console.WriteLine("Saves are kept in " + Application.persistentDataPath);
         Console.Write(Device.Describe());
         string line;

@@ -45,7 +45,7 @@ namespace UnityEngine {
     }
 
     public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, WebGLPlayer = 17 }
-    public enum SystemLanguage { Chinese = 6, English = 10, ChineseSimplified = 40, ChineseTraditional = 41, Unknown = 42 }
+    public enum SystemLanguage { Chinese = 6, English = 10, French = 14, ChineseSimplified = 40, ChineseTraditional = 41, Unknown = 42 }
 
     public static class Application {
         /// <summary>The checkout folder that holds Assets/ (from GAME_ROOT, else found upwards).</summary>

@@ -29,13 +29,10 @@ public class PanelTests : GameTest
 
         SaveStatic.SetCoin(100000);
         EngineLoop.Step();
-        foreach (ShopInfoUpgradeItemCom row in panel.m_panel.GetComponentsInChildren<ShopInfoUpgradeItemCom>())
-        {
-            if (row.itemNameTxt.text == Mgr.localizationMgr.GetStr("ShopInfoPanelHire"))
-            {
-                Tap(row.btn);
-            }
-        }
+        const string grid = "ShopInfoPanel/Root/Middle/DrawRoot/ViewRoot/Grid/";
+        Assert.True(Device.ClickUI(grid + "UpgradeSpdItem(Clone)[2]/ConfirmBtn"));
+        Assert.Equal(1, SaveStatic.GetShopSellLv(0, 0));
+        Assert.True(Device.ClickUI(grid + "UpgradeItem(Clone)[2]/ConfirmBtn"));
         Assert.Equal(2, SaveStatic.GetShopSellerNum(0));
 
         Tap(panel.m_panel.CloseBtn);
@@ -76,7 +73,7 @@ public class PanelTests : GameTest
 
         SaveStatic.SetCoin(1000000);
         Assert.False(panel.m_panel.GetComponentsInChildren<ShopUnlockItemCom>()[2].buyBtn.interactable);
-        Tap(panel.GetUnlockShopBtnTransform());
+        Assert.True(Device.ClickUI("ShopUnlockPanel/Root/Middle/DrawRoot/ViewRoot/Grid/ShopUnlockItem(Clone)[2]/BuyBtn"));
         Assert.True(SaveStatic.GetShopModelById(1).IsOpen());
         Assert.False(SaveStatic.GetShopModelById(2).IsOpen());
     }
@@ -106,10 +103,8 @@ public class PanelTests2 : GameTest
         TownCom oldTown = Object.FindObjectOfType<TownCom>();
         SaveStatic.SetCoin(SaveStatic.GetTownById(1).GetUnlockCost() + 5);
         Assert.True(Device.ClickUI("GamePanel/Top/TownUnlockBtn"));
-        TownUnlockPanel panel = Mgr.uiMgr.Get<TownUnlockPanel>();
-        TownUnlockItemCom buyable = System.Array.Find(panel.m_panel.GetComponentsInChildren<TownUnlockItemCom>(), i => i.buyBtn.interactable && i.buyBtn.gameObject.activeInHierarchy);
 
-        Tap(buyable.buyBtn);
+        Assert.True(Device.ClickUI("TownUnlockPanel/Root/Middle/DrawRoot/ViewRoot/Grid/TownUnlockItem(Clone)[2]/LockedGo/BuyBtn"));
 
         Assert.NotNull(Mgr.uiMgr.Get<CloudPanel>());
         Assert.Equal(1, SaveStatic.GetCurrentTownId());
@@ -125,17 +120,17 @@ public class PanelTests2 : GameTest
         StartReturningPlayer();
         SaveStatic.SetDiamond(100);
         Assert.True(Device.ClickUI("GamePanel/Bottom/DiamondUpgradeBtn"));
-        DiamondUpgradePanel panel = Mgr.uiMgr.Get<DiamondUpgradePanel>();
-        DiamondUpgradeItemCom item = System.Array.Find(panel.m_panel.GetComponentsInChildren<DiamondUpgradeItemCom>(), i => i.diamondType == eDiamondType.AllShopProfitUp);
+        // The sixth row: all shops earn more per sale.
+        const string row = "DiamondUpgradePanel/Root/Middle/DrawRoot/ViewRoot/Grid/UpgradeItem(Clone)[6]/ConfirmBtn";
         int cost = SaveStatic.GetDiamondModel().GetCurrentDiamondCost(eDiamondType.AllShopProfitUp);
 
-        Tap(item.upgradeBtn);
+        Assert.True(Device.ClickUI(row));
         Assert.Equal(1, SaveStatic.GetDiamondModel().GetLv(eDiamondType.AllShopProfitUp));
         Assert.Equal(100 - cost, SaveStatic.GetDiamond());
 
         SaveStatic.SetDiamond(0);
         EngineLoop.Step();
-        EventSystem.Tap(item.upgradeBtn.gameObject);
+        Device.ClickUI(row);
         Assert.Equal(1, SaveStatic.GetDiamondModel().GetLv(eDiamondType.AllShopProfitUp));
     }
 
@@ -159,20 +154,21 @@ public class PanelTests2 : GameTest
     public void AFinishedQuestIsClaimedOnceAndTheNextStarts()
     {
         StartReturningPlayer();
-        SaveStatic.SetShopLv(5, 0);
-        Assert.True(QuestHandler.GetQuestById(0).IsFinish());
+        // The second row: serve 10 at the Bakery, one sale short.
+        QuestHandler.SetQuestValue(1, 9);
+        Assert.True(EngineLoop.RunUntil(() => QuestHandler.GetQuestById(1).IsFinish(), 60));
         Assert.True(Device.ClickUI("GamePanel/Top/QuestBtn"));
         QuestPanel panel = Mgr.uiMgr.Get<QuestPanel>();
-        QuestItemCom row = System.Array.Find(panel.m_panel.GetComponentsInChildren<QuestItemCom>(), i => i.id == 0);
         var rewards = new System.Collections.Generic.List<object>();
         EvtDispatcher.AddListener(Events.OnCoinAnim, a => rewards.Add(a[1]));
 
-        Tap(row.getBtn);
+        const string getBtn = "QuestPanel/Root/Middle/DrawRoot/ViewRoot/Grid/QuestItem(Clone)[2]/GetBtn";
+        Assert.True(Device.ClickUI(getBtn));
 
         Assert.Equal(new object[] { (System.Numerics.BigInteger)100 }, rewards);
-        Assert.DoesNotContain(QuestHandler.GetCurrentQuest(), q => q.id == 0);
+        Assert.DoesNotContain(QuestHandler.GetCurrentQuest(), q => q.id == 1);
         Assert.Contains(QuestHandler.GetCurrentQuest(), q => q.id == 3);
-        Assert.False(row.getBtn.interactable);
+        Assert.False(Device.ClickUI(getBtn));
         Assert.Equal(3, panel.m_panel.GetComponentsInChildren<QuestItemCom>().Length);
     }
 }
