@@ -75,13 +75,12 @@ public class BinStream
 
     public static String GetString(List<byte> _lst, int _len)
     {
-        // Reads exactly _len bytes. Trailing zero padding from GetBytes(string, int) can remain,
-        // because Trim removes whitespace only.
+        // Reads exactly _len bytes and drops the zero padding that GetBytes(string, int) adds.
         var bRet = _lst.GetRange(0, _len).ToArray();
         string sRet = Encoding.UTF8.GetString(bRet);
         _lst.RemoveRange(0, _len);
 
-        return sRet.Trim();
+        return sRet.TrimEnd('\0').Trim();
     }
     public static byte[] GetBytes(String s, int _len)
     {

@@ -13,6 +13,8 @@ public class QuestHandler
     public static QuestModel model;
     public static void Init()
     {
+        // A town change builds the model again: the old model's live quests stop listening first.
+        model?.currentQuests.ForEach(q => q.OnFinish());
         // The model pairs saved progress with the static quest table loaded by protoMgr.
         model = new QuestModel(Mgr.saveMgr.Load<QuestInfo>(), Mgr.protoMgr.GetData().m_QuestData);
         model.Init();

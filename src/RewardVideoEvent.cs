@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// One reward-video offer: shown for its duration (-1: until it is taken), then hidden and cooled
 /// down before it may show again. An offer with a panel button shows it on the GamePanel; the
-/// quick-coin offer sends the gold deliveryman out instead.
+/// quick-coin offer sends a new gold deliveryman out instead.
 /// </summary>
 public class RewardVideoEvent {
     public enum eRewardVideoState {
@@ -36,9 +36,9 @@ public class RewardVideoEvent {
         if (showPanelBtn) {
             panel.AddEventVideoRewardBtn(type);
         } else {
-            GoldDeliverymanCom man = Object.FindObjectOfType<GoldDeliverymanCom>();
-            if (man != null) {
-                man.StartRun();
+            TownCom town = Object.FindObjectOfType<TownCom>();
+            if (town != null) {
+                town.CreateGoldDeliveryman().StartRun();
             }
         }
     }

@@ -248,8 +248,8 @@ public class TopBarPanel : UIObject
         txtGo.transform.localRotation = txt.transform.localRotation;
         txtGo.transform.localScale = txt.transform.localScale;
         Text coinTxt = txtGo.GetComponent<Text>();
-        // GetNumStr of a negative number may carry its own sign, so a loss could show twice.
-        coinTxt.text = (num > 0 ? "+" : "-") + num.GetNumStr();
+        // GetNumStr of a negative number carries its own sign.
+        coinTxt.text = (num > 0 ? "+" : "") + num.GetNumStr();
         Tweener anim = txtGo.transform.DOLocalMove(
             txtGo.transform.localPosition + new Vector3(0, 50, 0), 1f);
         coinTxt.DOColor(new Color(1, 1, 1, 0), 1f);

@@ -26,6 +26,7 @@ public class TownCom : BaseFSMCom {
     public GameObject thiefPrefab;
     public GameObject shipPrefab;
     public GameObject armyPrefab;
+    public GameObject goldDeliverymanPrefab;
 
     public void Init() {
         foreach (BaseShopCom shop in shops) {
@@ -135,6 +136,15 @@ public class TownCom : BaseFSMCom {
         ThiefCom thief = go.GetComponent<ThiefCom>();
         thief.GoSteal(spot.thiefStandingPoints[Random.Range(0, spot.thiefStandingPoints.Count)].position);
         return thief;
+    }
+
+    /// <summary>
+    /// A gold deliveryman at his birth point; he destroys himself when he is back there.
+    /// </summary>
+    public GoldDeliverymanCom CreateGoldDeliveryman() {
+        GameObject go = Instantiate(goldDeliverymanPrefab, goldDeliverymanPrefab.transform.parent);
+        go.SetActive(true);
+        return go.GetComponent<GoldDeliverymanCom>();
     }
 
     /// <summary>

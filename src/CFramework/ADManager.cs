@@ -21,8 +21,15 @@ namespace CFramework {
             rewardUnit.Preload();
         }
 
+        /// <summary>
+        /// When no video is ready, one is asked for: the unit does not retry a failed load.
+        /// </summary>
         public bool IsRewardADReadyOrHasBoughtNoAD() {
-            return SaveStatic.HasBoughtNoAd() || rewardUnit.IsReady();
+            if (SaveStatic.HasBoughtNoAd() || rewardUnit.IsReady()) {
+                return true;
+            }
+            rewardUnit.Preload();
+            return false;
         }
 
         /// <summary>

@@ -108,6 +108,7 @@ namespace UnityEngine {
             RunSceneLoads();
             FlushDestroyed();
             Input.EndFrame();
+            Screen.EndFrame();
         }
 
         private static List<MonoBehaviour> RunningBehaviours() {

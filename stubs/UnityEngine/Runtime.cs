@@ -91,12 +91,16 @@ namespace UnityEngine {
     }
 
     public static class Screen {
-        public static int width { get; set; } = 1080;
-        public static int height { get; set; } = 1920;
+        private static readonly List<Action> s_asked = new List<Action>();
+        private static bool s_fullScreen;
+        public static int width { get; private set; } = 1080;
+        public static int height { get; private set; } = 1920;
         public static float dpi { get; set; } = 420;
-        public static bool fullScreen { get; set; }
+        /// <summary>As in the engine, a mode or resolution change is applied at the end of the frame.</summary>
+        public static bool fullScreen { get { return s_fullScreen; } set { s_asked.Add(() => s_fullScreen = value); } }
         public static Resolution currentResolution { get { return new Resolution { width = width, height = height }; } }
-        public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
+        public static void SetResolution(int w, int h, bool full) { s_asked.Add(() => { width = w; height = h; s_fullScreen = full; }); }
+        internal static void EndFrame() { s_asked.ForEach(a => a()); s_asked.Clear(); }
     }
 
     public enum KeyCode { None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32 }

@@ -36,7 +36,7 @@ public class DataReadersTests
         Assert.Equal(-12345, BinStream.GetInt32(bytes));
         Assert.Equal((ushort)65000, BinStream.GetUInt16(bytes));
         Assert.Equal(long.MaxValue, BinStream.GetInt64(bytes));
-        Assert.Equal("town", BinStream.GetString(bytes, 8).TrimEnd('\0'));
+        Assert.Equal("town", BinStream.GetString(bytes, 8));
         Assert.Equal(7, BinStream.GetByte(bytes));
         Assert.Empty(bytes);
     }

@@ -112,6 +112,13 @@ public class PanelTests2 : GameTest
             && oldTown == null && Mgr.uiMgr.Get<GamePanel>() != null, 30));
         Assert.Equal(20000, (int)SaveStatic.GetCoin());
         Assert.True(Object.FindObjectOfType<TownCom>().isInited);
+
+        // A Bakery sale in the new town moves the serve quest one step.
+        int sales = 0;
+        EvtDispatcher.AddListener(Events.OnFinishSell, a => sales += (int)a[2] == 0 ? 1 : 0);
+        BigInteger served = QuestHandler.GetQuestValue(1);
+        Assert.True(EngineLoop.RunUntil(() => sales > 0, 60));
+        Assert.Equal(served + 1, QuestHandler.GetQuestValue(1));
     }
 
     [Fact]

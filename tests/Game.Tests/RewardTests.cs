@@ -27,7 +27,11 @@ public class RewardTests : GameTest
         Mgr.adMgr.ShowRewardADOrNoADPass("RewardVideo_Test", results.Add);
         SaveStatic.SetNoAD(true);
         Mgr.adMgr.ShowRewardADOrNoADPass("RewardVideo_Test", results.Add);
+        SaveStatic.SetNoAD(false);
         RewardedVideoAd.fill = true;
+        Assert.False(Mgr.adMgr.IsRewardADReadyOrHasBoughtNoAD());
+        EngineLoop.Step();
+        Assert.True(Mgr.adMgr.IsRewardADReadyOrHasBoughtNoAD());
 
         Assert.Equal(new[] { true, false, true }, results);
         Assert.Equal(1, finished);
@@ -78,20 +82,23 @@ public class RewardTests : GameTest
     }
 
     [Fact]
-    public void TheGoldDeliverymanBringsCoinsOnATap()
+    public void EachQuickCoinOfferSendsADeliverymanWhoBringsCoinsOnATap()
     {
         StartReturningPlayer();
-        GoldDeliverymanCom man = UnityEngine.Object.FindObjectOfType<GoldDeliverymanCom>();
-        Assert.True(EngineLoop.RunUntil(() => man.arrived, 120));
-        BigInteger coins = SaveStatic.GetCoin();
-        long diamonds = SaveStatic.GetDiamond();
+        for (int offer = 1; offer <= 2; offer++)
+        {
+            Assert.True(EngineLoop.RunUntil(() => UnityEngine.Object.FindObjectOfType<GoldDeliverymanCom>()?.arrived == true, 300), "no deliveryman for offer " + offer);
+            BigInteger coins = SaveStatic.GetCoin();
+            long diamonds = SaveStatic.GetDiamond();
 
-        Assert.True(Device.TapScene("Root/GoldDelivery/Man"));
-        RewardVideoGiftPanel gift = Mgr.uiMgr.Get<RewardVideoGiftPanel>();
-        Tap(gift.m_panel.quickCoinGetBtn);
+            Assert.True(Device.TapScene("Root/GoldDelivery/Man(Clone)"));
+            RewardVideoGiftPanel gift = Mgr.uiMgr.Get<RewardVideoGiftPanel>();
+            Tap(gift.m_panel.quickCoinGetBtn);
 
-        Assert.True(RunRealTime(() => SaveStatic.GetCoin() > coins || SaveStatic.GetDiamond() == diamonds + 20));
-        Assert.Equal(FreeADSaveInfoTimes() - 1, SaveStatic.GetFreeQuickCoinTime());
+            Assert.True(RunRealTime(() => SaveStatic.GetCoin() > coins || SaveStatic.GetDiamond() == diamonds + 20));
+            Assert.Equal(FreeADSaveInfoTimes() - offer, SaveStatic.GetFreeQuickCoinTime());
+            Assert.True(EngineLoop.RunUntil(() => UnityEngine.Object.FindObjectOfType<GoldDeliverymanCom>() == null, 60), "the deliveryman did not go home");
+        }
     }
 
     private static int FreeADSaveInfoTimes()
