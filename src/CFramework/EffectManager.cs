@@ -10,7 +10,7 @@ namespace CFramework {
         /// </summary>
         public GameObject CreateEffect(string name, Vector3 pos, bool autoDestroy, float sec) {
             GameObject view = Mgr.assetMgr.LoadFromResource<GameObject>(eAssetType.Prefab, name);
-            GameObject go = view != null ? Object.Instantiate(view) : new GameObject(name);
+            GameObject go = Object.Instantiate(view);
             go.transform.position = pos;
             if (autoDestroy && SupportBehavior.inst != null) {
                 SupportBehavior.inst.AddCbAfter(sec, () => {

@@ -6,13 +6,7 @@ namespace CFramework.Json {
     /// long and fractions as double, while the save fields are long and float.
     /// </summary>
     public static class JsonExtension {
-        private static bool m_registered;
-
         public static void RegisterImporters() {
-            if (m_registered) {
-                return;
-            }
-            m_registered = true;
             JsonMapper.RegisterImporter<int, long>(v => v);
             JsonMapper.RegisterImporter<int, float>(v => v);
             JsonMapper.RegisterImporter<long, float>(v => v);

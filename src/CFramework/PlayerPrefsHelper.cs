@@ -6,13 +6,7 @@ namespace CFramework {
     /// Keeps each save as JSON text in PlayerPrefs under its key.
     /// </summary>
     public static class PlayerPrefsHelper {
-        /// <summary>
-        /// A null save is not written, so it cannot hide the one already kept.
-        /// </summary>
         public static void SetData<T>(string key, T data) {
-            if (data == null) {
-                return;
-            }
             PlayerPrefs.SetString(key, JsonMapper.ToJson(data));
         }
 

@@ -18,7 +18,6 @@ namespace DG.Tweening {
         internal LoopType loopType;
         internal Action<float> apply;
         internal bool killed;
-        public bool IsActive() { return !killed; }
         public void Kill(bool complete = false) {
             if (killed) return;
             if (complete) { apply(1f); killed = true; onComplete?.Invoke(); }

@@ -38,7 +38,6 @@ namespace UnityEngine {
         /// <summary>Runs once a frame after the scripts' Update (tweens, nav agents).</summary>
         internal static event Action onFrame;
 
-        public static int frameCount { get; private set; }
         public static bool hasQuit { get; internal set; }
 
         internal static void Register(GameObject go) { s_objects.Add(go); }
@@ -61,7 +60,6 @@ namespace UnityEngine {
             onFrame = null;
             Time.Reset();
             Input.Clear();
-            frameCount = 0;
             hasQuit = false;
             DG.Tweening.TweenRunner.Clear();
             s_context = new LoopContext();
@@ -90,7 +88,6 @@ namespace UnityEngine {
             // Like the engine, await continuations come back to the loop's thread, run at a frame.
             if (SynchronizationContext.Current != s_context) SynchronizationContext.SetSynchronizationContext(s_context);
             s_context.RunPosted();
-            frameCount++;
             Time.Advance(frameSeconds);
             var next = s_nextFrame.ToArray();
             s_nextFrame.Clear();

@@ -46,7 +46,6 @@ namespace UnityEngine {
             return current + d / m * maxDelta;
         }
         public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
-        public static float Dot(Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
         public static Vector3 Cross(Vector3 a, Vector3 b) {
             return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
         }
@@ -154,7 +153,6 @@ namespace UnityEngine {
         public static implicit operator LayerMask(int v) { return new LayerMask { value = v }; }
         private static readonly string[] s_names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "Clickable" };
         public static int NameToLayer(string name) { return Array.IndexOf(s_names, name); }
-        public static string LayerToName(int layer) { return layer >= 0 && layer < s_names.Length ? s_names[layer] : ""; }
     }
 
     public static class Mathf {
@@ -173,15 +171,11 @@ namespace UnityEngine {
         public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
         public static float Abs(float f) { return Math.Abs(f); }
         public static int Abs(int f) { return Math.Abs(f); }
-        public static int FloorToInt(float f) { return (int)Math.Floor(f); }
-        public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
-        public static int RoundToInt(float f) { return (int)Math.Round(f); }
     }
 
     public static class Random {
         private static System.Random s_rand = new System.Random();
         /// <summary>Seeds the generator, so a run can be repeated.</summary>
-        public static void InitState(int seed) { s_rand = new System.Random(seed); }
         public static float value { get { return (float)s_rand.NextDouble(); } }
         /// <summary>An int in [min, max), as in the engine.</summary>
         public static int Range(int min, int max) { return max <= min ? min : s_rand.Next(min, max); }

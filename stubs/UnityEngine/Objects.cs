@@ -187,7 +187,6 @@ namespace UnityEngine {
 
     public class Behaviour : Component {
         public bool enabled { get; set; } = true;
-        public bool isActiveAndEnabled { get { return enabled && gameObject.activeInHierarchy; } }
     }
 
     /// <summary>The base of game scripts; EngineLoop calls their Awake, Start, Update, LateUpdate,
@@ -218,8 +217,6 @@ namespace UnityEngine {
                 return t;
             }
         }
-        public int childCount { get { return m_children.Count; } }
-        public Transform GetChild(int i) { return m_children[i]; }
 
         public Vector3 lossyScale {
             get { return m_parent == null ? localScale : Vector3.Scale(m_parent.lossyScale, localScale); }
@@ -245,8 +242,6 @@ namespace UnityEngine {
             Vector3 r = Quaternion.Inverse(rotation) * v;
             return new Vector3(s.x == 0 ? 0 : r.x / s.x, s.y == 0 ? 0 : r.y / s.y, s.z == 0 ? 0 : r.z / s.z);
         }
-        public void LookAt(Vector3 target) { rotation = Quaternion.LookRotation(target - position); }
-        public void Translate(Vector3 v) { localPosition += v; }
 
         public void SetParent(Transform p) { SetParent(p, true); }
         public void SetParent(Transform p, bool worldPositionStays) {
@@ -264,7 +259,6 @@ namespace UnityEngine {
             m_parent.m_children.Remove(this);
             m_parent.m_children.Add(this);
         }
-        public void SetAsFirstSibling() { SetSiblingIndex(0); }
         public void SetSiblingIndex(int index) {
             if (m_parent == null) return;
             m_parent.m_children.Remove(this);
@@ -290,10 +284,6 @@ namespace UnityEngine {
     public sealed class RectTransform : Transform {
         public Vector2 sizeDelta { get; set; } = new Vector2(100, 100);
         public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
-        public Vector2 anchoredPosition {
-            get { return localPosition; }
-            set { localPosition = new Vector3(value.x, value.y, localPosition.z); }
-        }
         public Rect rect { get { return new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y); } }
     }
 

@@ -11,12 +11,9 @@ namespace UnityEngine {
     public static class Time {
         public static float time { get; private set; }
         public static float deltaTime { get; private set; }
-        public static float unscaledDeltaTime { get; private set; }
         public static float timeScale { get; set; } = 1f;
         public static float realtimeSinceStartup { get; private set; }
-        public static int frameCount { get { return EngineLoop.frameCount; } }
         internal static void Advance(float dt) {
-            unscaledDeltaTime = dt;
             deltaTime = dt * timeScale;
             time += deltaTime;
             realtimeSinceStartup += dt;
@@ -35,7 +32,6 @@ namespace UnityEngine {
             if (echo) Console.WriteLine(s);
         }
         public static void Log(object message) { Write("", message); }
-        public static void LogWarning(object message) { Write("Warning: ", message); }
         public static void LogError(object message) { Write("Error: ", message); }
         public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
     }
@@ -174,12 +170,7 @@ namespace UnityEngine {
         public static string GetString(string key, string def = "") { return Values.TryGetValue(key, out var v) ? v : def; }
         public static void SetInt(string key, int value) { SetString(key, value.ToString()); }
         public static int GetInt(string key, int def = 0) { return int.TryParse(GetString(key, null), out var v) ? v : def; }
-        public static void SetFloat(string key, float value) { SetString(key, value.ToString("R", System.Globalization.CultureInfo.InvariantCulture)); }
-        public static float GetFloat(string key, float def = 0) {
-            return float.TryParse(GetString(key, null), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var v) ? v : def;
-        }
         public static bool HasKey(string key) { return Values.ContainsKey(key); }
-        public static void DeleteKey(string key) { if (Values.Remove(key)) Save(); }
         public static void DeleteAll() { Values.Clear(); Save(); }
     }
 
@@ -219,7 +210,6 @@ namespace UnityEngine {
         public void SetInt(string name, int v) { m_props[name] = v; }
         public int GetInt(string name) { return m_props.TryGetValue(name, out var v) && v is int i ? i : 0; }
         public void SetVector(string name, Vector4 v) { m_props[name] = v; }
-        public Vector4 GetVector(string name) { return m_props.TryGetValue(name, out var v) && v is Vector4 i ? i : default(Vector4); }
     }
     public class AssetBundle : Object {
         private readonly Dictionary<string, Object> m_assets = new Dictionary<string, Object>();
@@ -287,7 +277,6 @@ namespace UnityEngine {
     public class Animator : Behaviour {
         public readonly List<string> triggers = new List<string>();
         public void SetTrigger(string name) { triggers.Add(name); }
-        public void SetBool(string name, bool value) { }
         public void Play(string state) { }
     }
     public class ParticleSystem : Component {
@@ -298,12 +287,10 @@ namespace UnityEngine {
     }
     public class Canvas : Behaviour {
         public int sortingOrder { get; set; }
-        public Camera worldCamera { get; set; }
     }
     public class CanvasGroup : Behaviour {
         public float alpha { get; set; } = 1f;
         public bool interactable { get; set; } = true;
-        public bool blocksRaycasts { get; set; } = true;
     }
 
     /// <summary>A camera with a plain projection: 100 screen pixels a world unit around the screen's
@@ -404,8 +391,6 @@ namespace UnityEngine.Events {
         private readonly List<UnityAction> m_calls = new List<UnityAction>();
         public void AddListener(UnityAction call) { m_calls.Add(call); }
         public void RemoveListener(UnityAction call) { m_calls.Remove(call); }
-        public void RemoveAllListeners() { m_calls.Clear(); }
-        public int listenerCount { get { return m_calls.Count; } }
         public void Invoke() { foreach (var c in m_calls.ToArray()) c(); }
     }
 }
@@ -418,7 +403,6 @@ namespace UnityEngine.AI {
         public bool isStopped { get; set; }
         public Vector3 destination { get; private set; }
         public bool hasPath { get; private set; }
-        public float remainingDistance { get { return hasPath ? Vector3.Distance(transform.position, destination) : 0f; } }
         private bool m_hooked;
         public bool SetDestination(Vector3 target) {
             destination = target;
@@ -426,7 +410,6 @@ namespace UnityEngine.AI {
             if (!m_hooked) { m_hooked = true; EngineLoop.onFrame += Move; }
             return true;
         }
-        public void ResetPath() { hasPath = false; }
         private void Move() {
             if (m_destroyed || gameObject.m_destroyed) { EngineLoop.onFrame -= Move; return; }
             if (!hasPath || isStopped || !enabled || !gameObject.activeInHierarchy) return;

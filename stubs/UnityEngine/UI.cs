@@ -47,6 +47,5 @@ namespace UnityEngine.UI {
 
     public class GraphicRaycaster : UIBehaviour {
         protected LayerMask m_BlockingMask;
-        public LayerMask blockingMask { get { return m_BlockingMask; } }
     }
 }

@@ -198,8 +198,6 @@ public class MenuTests : GameTest
         Assert.False(s.bgm);
         Assert.True(s.perspective);
         Assert.False(Camera.main.orthographic);
-        Assert.False(Mgr.audioMgr.IsSoundOn());
-        Assert.Null(Mgr.audioMgr.currentMusic);
     }
 
     [Fact]

@@ -16,7 +16,7 @@ public static class TableExport
     public static int Main(string[] args)
     {
         Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
-        string root = FindRoot();
+        string root = UnityEngine.Application.projectRoot;
         string tables = args.Length > 0 ? args[0] : Path.Combine(root, "Assets", "Tables");
         string outFile = args.Length > 1 ? args[1] : Path.Combine(root, "Assets", "StreamingAssets", "Protos", "DataSources.bytes");
 
@@ -41,14 +41,5 @@ public static class TableExport
         }
         Console.WriteLine("Wrote " + outFile);
         return 0;
-    }
-
-    private static string FindRoot()
-    {
-        for (var d = new DirectoryInfo(Directory.GetCurrentDirectory()); d != null; d = d.Parent)
-        {
-            if (Directory.Exists(Path.Combine(d.FullName, "Assets", "Tables"))) return d.FullName;
-        }
-        return Directory.GetCurrentDirectory();
     }
 }
