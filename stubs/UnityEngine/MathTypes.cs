@@ -174,8 +174,7 @@ namespace UnityEngine {
     }
 
     public static class Random {
-        private static System.Random s_rand = new System.Random();
-        /// <summary>Seeds the generator, so a run can be repeated.</summary>
+        private static readonly System.Random s_rand = new System.Random();
         public static float value { get { return (float)s_rand.NextDouble(); } }
         /// <summary>An int in [min, max), as in the engine.</summary>
         public static int Range(int min, int max) { return max <= min ? min : s_rand.Next(min, max); }
