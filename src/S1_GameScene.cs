@@ -36,8 +36,8 @@ public class S1_GameScene : BaseFSMCom {
     }
 
     private void InitPnl() {
-        pnl = Mgr.uiMgr.Add<GamePanel>(false);
         Mgr.uiMgr.Add<TopBarPanel>(false);
+        pnl = Mgr.uiMgr.Add<GamePanel>(false);
     }
 
     protected override void Update() {

@@ -109,5 +109,13 @@ public class TutorialTests : GameTest
         Assert.Contains("ClickTutorial", Follow(Mgr.uiMgr.Get<TutorialPanel>(), 30));
         Assert.NotNull(Mgr.uiMgr.Get<TownUnlockPanel>());
         Assert.True(SaveStatic.HasShowUnlockTownTutorial());
+
+        // Enough coins already when the game starts: the tutorial runs from GamePanel's creation.
+        SaveStatic.SetShowUnlockTownTutorial(false);
+        Mgr.saveMgr.AutoSave();
+        Restart();
+        StartGame();
+        Assert.Contains("ClickTutorial", Follow(Mgr.uiMgr.Get<TutorialPanel>(), 30));
+        Assert.NotNull(Mgr.uiMgr.Get<TownUnlockPanel>());
     }
 }
