@@ -36,6 +36,18 @@ public class TutorialTests : GameTest
                 // A player reads each step a moment; the game's own short waits pass meanwhile.
                 System.Threading.Thread.Sleep(60);
                 EngineLoop.Step();
+                // At the shop upgrade step the game locks the panel's other buttons after a real-time
+                // wait; the player taps on only once that has run, however late it comes.
+                ShopInfoPanel shop = Mgr.uiMgr.Get<ShopInfoPanel>();
+                if (step is ClickTutorial && shop != null && Field<Transform>(step, "clickTarget") == shop.GetUpgradeBtnTransform())
+                {
+                    for (int i = 0; i < 100 && shop.m_panel.CloseBtn.interactable; i++)
+                    {
+                        System.Threading.Thread.Sleep(50);
+                        EngineLoop.Step();
+                    }
+                    Assert.False(shop.m_panel.CloseBtn.interactable);
+                }
                 continue;
             }
             if (step is ShowInfoTutorial)
