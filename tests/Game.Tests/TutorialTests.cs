@@ -41,12 +41,7 @@ public class TutorialTests : GameTest
                 ShopInfoPanel shop = Mgr.uiMgr.Get<ShopInfoPanel>();
                 if (step is ClickTutorial && shop != null && Field<Transform>(step, "clickTarget") == shop.GetUpgradeBtnTransform())
                 {
-                    for (int i = 0; i < 100 && shop.m_panel.CloseBtn.interactable; i++)
-                    {
-                        System.Threading.Thread.Sleep(50);
-                        EngineLoop.Step();
-                    }
-                    Assert.False(shop.m_panel.CloseBtn.interactable);
+                    Assert.True(RunRealTime(() => !shop.m_panel.CloseBtn.interactable));
                 }
                 continue;
             }
