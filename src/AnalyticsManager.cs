@@ -169,7 +169,7 @@ public class AnalyticsManager : IMgr {
         int watchNumber = PlayerStatic.GetTodayWatchRewardADTime();
         DateTime date = PlayerStatic.GetInstallGameDate();
         TimeSpan tspan = TimeUtils.GetTimeSub(DateTime.Now, date);
-        bool isThisPastHours = tspan.Hours < 6;
+        bool isThisPastHours = tspan.TotalHours < 6;
 
         // Compared with ==, so each milestone is logged only when the count is exactly 5, 10 or
         // 15. A count that skips past a milestone never logs it.

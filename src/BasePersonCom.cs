@@ -145,9 +145,8 @@ public class BasePersonCom : BaseFSMCom
     }
     public bool MoveTo(Vector3 pos)
     {
-        // Resets speed to the unaccelerated value, so any MoveTo during an acceleration drops the
-        // double speed until the next RefreshSpeed.
-        agent.speed = GetSpeed();
+        // A new walking speed, doubled while an acceleration lasts.
+        RefreshSpeed();
         agent.SetDestination(pos);
         // hasPath may still be false right after SetDestination while the path is being computed.
         return agent.hasPath;

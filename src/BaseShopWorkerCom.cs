@@ -12,20 +12,20 @@ public class BaseShopWorkerCom : MonoBehaviour
         {
             activeGos[i].SetActive(active);
         }
+        bool played = false;
         for (int i = 0; i < workAnims.Count; i++)
         {
-            // Stops each animation before checking it, so those after the matching level are left
-            // untouched once it returns.
+            // Every animation is stopped, and only the one for this level starts again.
             workAnims[i].Stop();
             if (active && i == lv)
             {
                 workAnims[i].Reset();
                 workAnims[i].Play();
-                return;
+                played = true;
             }
         }
         // With no animation for this level, the last one plays without a Reset.
-        if (active)
+        if (active && !played)
         {
             workAnims[workAnims.Count - 1].Play();
         }

@@ -9,9 +9,10 @@ public class BasketCom : MonoBehaviour
     public List<Vector3> vecs = new List<Vector3>();
     public List<float> delays = new List<float>();
     public int currentIndex = 0;
-    float lastArrivedTime = 0;
+    float lastArrivedTime = -1;
     float speed = 0.04f;
     public GameObject gem;
+    bool isPaused;
     void Start()
     {
         transform.localPosition = vecs[currentIndex];
@@ -19,7 +20,7 @@ public class BasketCom : MonoBehaviour
 
     void Update()
     {
-        if (currentIndex < vecs.Count)
+        if (!isPaused && currentIndex < vecs.Count)
         {
             // The gem is shown only while heading to or waiting at point 2.
             gem.SetActive(currentIndex == 2);
@@ -47,7 +48,8 @@ public class BasketCom : MonoBehaviour
 
     public void DOPlay()
     {
-        // Restarts only after the path has finished; a call mid-path does nothing.
+        // Resumes a paused path; restarts only after the path has finished.
+        isPaused = false;
         if (currentIndex >= vecs.Count)
         {
             currentIndex = 0;
@@ -55,6 +57,7 @@ public class BasketCom : MonoBehaviour
     }
     public void DOPause()
     {
+        isPaused = true;
         gem.SetActive(false);
     }
 }

@@ -14,7 +14,7 @@ public class BoatCom : MonoBehaviour
     private float lastCheckDirTime = 0f;
     private const float CHECK_ROT_GAP = 0.1f;
     public int currentIndex = 0;
-    float lastArrivedTime;
+    float lastArrivedTime = -1;
 
     void Start()
     {

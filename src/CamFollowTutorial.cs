@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -8,6 +9,7 @@ using UnityEngine;
 public class CamFollowTutorial : BaseTutorial
 {
     private Transform target;
+    private Func<Transform> getTargetFunc;
     private Camera camera;
     private TownCom town;
     private Events evt;
@@ -21,6 +23,14 @@ public class CamFollowTutorial : BaseTutorial
     }
 
     /// <summary>
+    /// For a target that may not exist yet: it is looked up when the step starts.
+    /// </summary>
+    public CamFollowTutorial(Func<Transform> tgtFunc, Events e, TutorialPanel pnl, Camera cam, float camAnimSec = 0.5f):this((Transform)null, e, pnl, cam, camAnimSec)
+    {
+      this.getTargetFunc = tgtFunc;
+    }
+
+    /// <summary>
     /// These camera defaults are not read anywhere in this class.
     /// </summary>
     private Vector3 cameraOffset = new Vector3(-30f, 40f, -30f);
@@ -30,6 +40,9 @@ public class CamFollowTutorial : BaseTutorial
 
     public override void Start()
     {
+      if(getTargetFunc != null){
+        target = getTargetFunc();
+      }
       // Hides the mask and info box so the player can see the scene during the pan.
       panel.ShowMask(false);
       panel.ShowInfoContainer(false);

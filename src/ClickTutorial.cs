@@ -64,7 +64,8 @@ public class ClickTutorial : BaseTutorial
       panel.SetTopLayer();
       
       screenCom = GameObject.FindObjectOfType<ScreenControlCom>();
-      // Camera control and clicking are enabled only for this step; Exit turns clicking off again.
+      // The tutorial holds the camera until its finish callback gives it back; clicking is let
+      // through for this step only, and Exit turns it off again.
       screenCom.ControlCam(true);
       screenCom.canClick = true;
       EvtDispatcher.AddListener(evt, OnCallback);

@@ -109,6 +109,8 @@ public class CommanderCom : MonoBehaviour
     int index = 0;
     while (index < this.team.Count)
     {
+      if ((UnityEngine.Object) this.team[index] == (UnityEngine.Object) null || (UnityEngine.Object) this.team[index].gameObject == (UnityEngine.Object) null)
+        return;
       this.team[index].gameObject.SetActive(true);
       this.team[index].GoToTarget();
       await Task.Delay(1000);

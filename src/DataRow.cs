@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// One tab-separated line. Each Pull reads the next column, so readers must pull in column order.
@@ -24,7 +25,7 @@ public class DataRow : List<string>
 
     public float Pull(float t)
     {
-        return Convert.ToSingle(Pull());
+        return Convert.ToSingle(Pull(), CultureInfo.InvariantCulture);
     }
 
     public long Pull(long t)
@@ -41,7 +42,7 @@ public class DataRow : List<string>
         var v = new float[s.Length];
         for (int i = 0; i < s.Length; i++)
         {
-            v[i] = float.Parse(s[i]);
+            v[i] = float.Parse(s[i], CultureInfo.InvariantCulture);
         }
         return v;
     }

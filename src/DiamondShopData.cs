@@ -71,8 +71,6 @@ public class DiamondShopData
 		t.IconName = r.Pull();
 		t.InfoTxt = r.Pull();
 		t.MaxLv = r.Pull(t.MaxLv);
-		// Upgrade uses Convert.ToSingle, which follows the current culture, so a decimal point may
-		// not parse where a comma is the separator.
 		t.Upgrade = r.Pull(t.Upgrade);
 		t.Lv1 = r.Pull(t.Lv1);
 		t.Lv2 = r.Pull(t.Lv2);

@@ -94,6 +94,7 @@ public class DiamondUpgradePanel : UIObject
             }
             else
             {
+                item.upgradeBtn.interactable = true;
                 item.lvTxt.text = lv.ToString();
                 item.onClickCallback = OnClickUpgrade;
             }
@@ -118,7 +119,7 @@ public class DiamondUpgradePanel : UIObject
             SaveStatic.SetDiamond(d - cost);
             // The level change is expected to raise the change event that refreshes the rows.
             model.SetLv(t, model.GetLv(t) + 1);
-            Mgr.analyMgr.Event("DiamondSpend_Upgrade" + t.ToString(), (model.GetLv(t) + 1).ToString());
+            Mgr.analyMgr.Event("DiamondSpend_Upgrade" + t.ToString(), model.GetLv(t).ToString());
         }
     }
 

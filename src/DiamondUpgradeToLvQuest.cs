@@ -15,10 +15,10 @@ public class DiamondUpgradeToLvQuest : BaseQuest
     }
     public override void Start(Action<BaseQuest> fcb)
     {
-        // The finish check runs before subscribing, so a quest already done at start gets no
-        // listener.
-        base.Start(fcb);
+        // Subscribing before the finish check lets a quest already done at start stop listening
+        // in OnFinish.
         EvtDispatcher.AddListener(Events.OnDiamondShopItemLvChange, OnDiamondShopItemLvChange);
+        base.Start(fcb);
     }
     private void OnDiamondShopItemLvChange(object[] args)
     {

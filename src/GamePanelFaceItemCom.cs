@@ -38,7 +38,7 @@ public class GamePanelFaceItemCom : GamePanelIconCom {
         base.Update();
         // The marker removes itself once lastSecond seconds have passed since StartTrack, or as
         // soon as the target's object is gone.
-        if ((target.gameObject.NotNull() && (Time.time - startTime) > lastSecond) || target.gameObject.IsNull())
+        if ((target.NotNull() && (Time.time - startTime) > lastSecond) || target.IsNull())
             Destroy(gameObject);
     }
 

@@ -40,6 +40,7 @@ public class JavaUnityManager : MonoSingleton<JavaUnityManager>, IMgr {
         AndroidJavaObject jo1 = jc1.GetStatic<AndroidJavaObject>("currentActivity");
         
 
+        javaClass?.Dispose();
         javaClass = new AndroidJavaObject(JAVA_CLASS);
 
         //设置java层的unity Receiver名称
@@ -47,6 +48,8 @@ public class JavaUnityManager : MonoSingleton<JavaUnityManager>, IMgr {
 
         // "OnReceiveInstallRef" must match the C# method below, or the reply reaches no handler.
         javaClass.Call(GET_INSTALL_REF, new object[] { jo1, "OnReceiveInstallRef" });
+        jo1.Dispose();
+        jc1.Dispose();
     }
 
     /// <summary>

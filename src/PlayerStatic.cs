@@ -16,10 +16,9 @@ public class PlayerStatic
         var save = Mgr.saveMgr.Load<PlayerRecordInfo>() as PlayerRecordInfo;
         save.rewardVideoWatchedNum++;
 
-        // The count restarts only when more than one whole day has passed since lastWatchADTime;
-        // nothing in this method writes that field.
+        // The count restarts with the first video of a calendar day after the last one watched.
         DateTime watchT = TimeUtils.GetDateTime(save.lastWatchADTime);
-        if (TimeUtils.GetTimeSub(DateTime.Now, watchT).Days > 1)
+        if (watchT.Date < DateTime.Now.Date)
         {
             save.watchVideoNumToday = 1;
         }
@@ -27,6 +26,7 @@ public class PlayerStatic
         {
             save.watchVideoNumToday++;
         }
+        save.lastWatchADTime = TimeUtils.GetDateTimeStr();
         Mgr.saveMgr.Save<PlayerRecordInfo>(save);
     }
 

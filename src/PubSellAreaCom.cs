@@ -63,8 +63,6 @@ public class PubSellAreaCom : BaseSellAreaCom
             go.transform.SetParent(waiters[i].transform);
             go.transform.localScale = Vector3.one;
             go.transform.localPosition = Vector3.zero;
-
-            sellers[i].SetOpen(isOpen);
         }
     }
 

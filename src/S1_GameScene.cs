@@ -103,9 +103,9 @@ public class S1_GameScene : BaseFSMCom {
     }
 
     public void OnDestroy() {
-        coinHandler.Dispose();
+        coinHandler?.Dispose();
         coinHandler = null;
-        rewardVideoHandler.Dispose();
+        rewardVideoHandler?.Dispose();
         rewardVideoHandler = null;
     }
 

@@ -5,6 +5,8 @@ public class S1_GameSceneStartState : BaseState {
     private S1_GameScene scene;
     private TownCom town;
     private float secToClose;
+    private int quickProduceNum;
+    private int quickSellNum;
 
     public S1_GameSceneStartState(S1_GameScene s) {
         scene = s;
@@ -92,9 +94,13 @@ public class S1_GameSceneStartState : BaseState {
     private void OnQuickProduce(object[] args) {
         float sec = (float)args[0];
         GameStatic.quickProduce = true;
+        quickProduceNum++;
         if (SupportBehavior.inst != null) {
+            // A boost granted while another runs keeps the flag on until its own time is up.
             SupportBehavior.inst.AddCbAfter(sec, () => {
-                GameStatic.quickProduce = false;
+                if (--quickProduceNum == 0) {
+                    GameStatic.quickProduce = false;
+                }
             }, false);
         }
     }
@@ -102,9 +108,12 @@ public class S1_GameSceneStartState : BaseState {
     private void OnQuickSell(object[] args) {
         float sec = (float)args[0];
         GameStatic.quickSell = true;
+        quickSellNum++;
         if (SupportBehavior.inst != null) {
             SupportBehavior.inst.AddCbAfter(sec, () => {
-                GameStatic.quickSell = false;
+                if (--quickSellNum == 0) {
+                    GameStatic.quickSell = false;
+                }
             }, false);
         }
     }

@@ -38,12 +38,7 @@ public class ShopInfoPanelProductItemCom : MonoBehaviour
         // A multiplier of zero means no bonus: the text is blanked and the coin hidden. Nonzero
         // values are rounded to whole numbers, so 2.6 shows as "x3".
         multiTxt.text = multi == 0 ? "" : "x" + multi.ToString("0");
-        // The coin is only ever hidden here, never shown again, so a reused item keeps it hidden
-        // after a zero multiplier.
-        if (multi == 0)
-        {
-            coinImg.gameObject.SetActive(false);
-        }
+        coinImg.gameObject.SetActive(multi != 0);
         iconImg.sprite = Mgr.assetMgr.LoadFromResource<Sprite>(eAssetType.Texture, iconName);
     }
 }

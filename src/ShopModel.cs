@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Numerics;
 using UnityEngine;
 
@@ -199,7 +200,7 @@ public class ShopModel
       if (productLv >= index)
         bigInteger *= new BigInteger(this.GetPFITUpMulti()[index]);
     }
-    return bigInteger * (BigInteger.Parse(this.GetPFIT()) + new BigInteger(lv * float.Parse(this.GetPFITUp())));
+    return bigInteger * (BigInteger.Parse(this.GetPFIT()) + new BigInteger(lv * float.Parse(this.GetPFITUp(), CultureInfo.InvariantCulture)));
   }
 
   public int GetSellerLv(int id) => this.info.sellEmployeeLvs[id];
@@ -216,7 +217,7 @@ public class ShopModel
     return this.info.sellEmployeeLvs.Length <= sellerId ? this.data.SPersonSec : this.data.SPersonSec - this.data.SPersonSecUp * 100f * (1f - Mathf.Pow(0.97f, (float) this.info.sellEmployeeLvs[sellerId]));
   }
 
-  public float GetSellSec(int lv) => this.data.SPersonSec - this.data.SPersonSecUp * lv;
+  public float GetSellSec(int lv) => this.data.SPersonSec - this.data.SPersonSecUp * 100f * (1f - Mathf.Pow(0.97f, (float) lv));
 
   public float GetCurrentProduceSec() => this.GetProduceSec(this.info.produceSpeedLv);
 

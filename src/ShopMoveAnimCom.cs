@@ -84,8 +84,10 @@ public class ShopMoveAnimCom : BaseShopAnimCom
     public override void Play()
     {
         startPlay = true;
-        // Places the agent on the current waypoint without disabling it, unlike Reset.
+        // Places the agent on the current waypoint; as in Reset, the agent is off meanwhile.
+        agent.enabled = false;
         agent.transform.position = wayPoints[currentWay].position;
+        agent.enabled = true;
     }
 
     public override void Stop()
@@ -99,5 +101,6 @@ public class ShopMoveAnimCom : BaseShopAnimCom
         agent.enabled = false;
         agent.transform.position = wayPoints[0].position;
         agent.enabled = true;
+        currentWay = 0;
     }
 }

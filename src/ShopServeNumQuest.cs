@@ -27,9 +27,8 @@ public class ShopServeNumQuest : BaseQuest
         // Only sales at the target shop count; others still reach the finish check below.
         if (shopId == targetShopId)
         {
-            // The UI refresh is sent before the value is saved, so the UI can show the old count.
-            EvtDispatcher.Trigger(Events.OnRefreshQuestUI);
             QuestHandler.SetQuestValue(this.id, QuestHandler.GetQuestValue(this.id) + 1);
+            EvtDispatcher.Trigger(Events.OnRefreshQuestUI);
         }
        
         // The finish check runs on every sale, so the callback can repeat until OnFinish.

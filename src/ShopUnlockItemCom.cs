@@ -15,8 +15,7 @@ public class ShopUnlockItemCom : MonoBehaviour
     public int shopId;
 
     /// <summary>
-    /// Each call adds another click listener, so calling Set more than once on the same item stacks
-    /// listeners.
+    /// The click listener is added once, however often Set is called on the same item.
     /// </summary>
     public void Set(int id, Sprite iconSpt, string name, string price, Action<int> cb)
     {
@@ -25,6 +24,7 @@ public class ShopUnlockItemCom : MonoBehaviour
         shopIcon.sprite = iconSpt;
         shopNameTxt.text = name;
         priceTxt.text = price;
+        buyBtn.onClick.RemoveListener(OnClickBuy);
         buyBtn.onClick.AddListener(OnClickBuy);
     }
 

@@ -8,6 +8,7 @@ using UnityEngine.UI;
 public class TipPanel : UIObject
 {
     public TipPanelCom m_panel;
+    private float closeTime;
     
     public override void Init()
     {
@@ -22,6 +23,7 @@ public class TipPanel : UIObject
     public void ShowNotification(string txt, float sec)
     {
         m_panel.NotificationTxt.text = txt;
+        closeTime = Time.time + sec;
         if (SupportBehavior.inst != null)
         {
             SupportBehavior.inst.AddCbAfter(sec, CloseSelf);
@@ -30,7 +32,9 @@ public class TipPanel : UIObject
 
     void CloseSelf()
     {
-        Mgr.uiMgr.Close<TipPanel>();
+        // Only the latest tip's timer closes it; an earlier one, or one of a closed tip, does not.
+        if (Mgr.uiMgr.Get<TipPanel>() == this && Time.time >= closeTime)
+            Mgr.uiMgr.Close<TipPanel>();
     }
     
     public override void Close()

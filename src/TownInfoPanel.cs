@@ -120,27 +120,22 @@ public class TownInfoPanel : UIObject
     }
 
     private void InitShopInfos(){
-      // The row count is fixed when the panel first refreshes, based on the shops open at that
-      // moment.
-      if(shopInfos.Count == 0){
-        List<ShopModel> ms = SaveStatic.GetAllShopModels();
-        for(int i=0; i<ms.Count; i++){
-          if(ms[i].IsOpen()){
-            GameObject g = GameObject.Instantiate(m_panel.shopInfoPrefab.gameObject) as GameObject;
-            g.transform.SetParent(m_panel.shopInfoPrefab.transform.parent);
-            g.transform.localScale = Vector3.one;
-            g.SetActive(true);
-            shopInfos.Add(g.GetComponent<TownInfoShopItemCom>());
-          }
-        }
+      // One row per open shop: a shop opened after the first refresh gets its row then.
+      for(int i=shopInfos.Count; i<SaveStatic.GetOpenShopNum(); i++){
+        GameObject g = GameObject.Instantiate(m_panel.shopInfoPrefab.gameObject) as GameObject;
+        g.transform.SetParent(m_panel.shopInfoPrefab.transform.parent);
+        g.transform.localScale = Vector3.one;
+        g.SetActive(true);
+        shopInfos.Add(g.GetComponent<TownInfoShopItemCom>());
       }
       RefreshAllShops();
     }
     /// <summary>
-    /// Writes to shopInfos[i] using the index into all models, not a count of open shops.
+    /// Fills the rows in the order of the open shops.
     /// </summary>
     public void RefreshAllShops(){
         List<ShopModel> models = SaveStatic.GetAllShopModels();
+        int row = 0;
         for(int i=0; i<models.Count; i++){
           if(models[i].IsOpen()){
             ShopModel m = models[i];
@@ -151,9 +146,7 @@ public class TownInfoPanel : UIObject
             string sStock = m.GetStock().ToString();
             string sCoQueue = m.GetCurrentQueueNum().ToString() + "/" + m.GetCurrentMaxQueueNum().ToString();
             string icon = m.GetIcon();
-            // This index lines up with the rows only while every shop before an open one is also
-            // open.
-            shopInfos[i].SetData(sName, icon, profit, profitPermin,sLv, sStock, sCoQueue);
+            shopInfos[row++].SetData(sName, icon, profit, profitPermin,sLv, sStock, sCoQueue);
           }
         }
     }

@@ -53,8 +53,9 @@ public class TownUnlockItemCom : MonoBehaviour
         titleTxt.text = nameStr;
         townBGImg.sprite = Mgr.assetMgr.LoadFromResource<Sprite>(eAssetType.Texture, iconName);
         clickCallback = cb;
-        // The button is enabled only when the current coins cover the price.
-        buyBtn.interactable = SaveStatic.HasEnoughCoin(price);
+        // The button is enabled only on the buyable row, and only when the current coins cover the
+        // price.
+        buyBtn.interactable = state == eTownUnlockState.Locked && SaveStatic.HasEnoughCoin(price);
         // AddListener adds to any earlier listeners, so calling SetData again registers cb one
         // more time.
         buyBtn.onClick.AddListener(clickCallback.Invoke);

@@ -18,10 +18,9 @@ public class TutorialMgr {
         tutorials.Add(new ShowInfoTutorial(Mgr.localizationMgr.GetStr("Tutorial3"), panel));
 
         tutorials.Add(new DoSomethingTutorial(CreatePersonAtTownGate, 0, panel));     //在城镇门口生成人
-        // The follow target is resolved now, while the list is built, not when this step runs; it
-        // relies on a person already being in the scene before the gate spawn at the previous step
-        // executes, so it may not be the person created there.
-        tutorials.Add(new CamFollowTutorial(UnityEngine.Object.FindObjectOfType<BasePersonCom>().transform, Events.None, panel, Camera.main, 1));//镜头追踪第一个人物
+        // The follow target is looked up when this step runs, so it is the person spawned at the
+        // gate by the previous step.
+        tutorials.Add(new CamFollowTutorial(() => UnityEngine.Object.FindObjectOfType<BasePersonCom>().transform, Events.None, panel, Camera.main, 1));//镜头追踪第一个人物
         tutorials.Add(new DoSomethingTutorial(DisableClickOtherShopExceptBakery, 0, panel));     //只能点甜品店
 
         // Freezing the customer keeps them in place while the player reads the hint and taps them.
@@ -43,9 +42,8 @@ public class TutorialMgr {
             UnityEngine.Object.FindObjectOfType<BasePersonCom>().Acc(3.5f);
         }, 0, panel));
 
-        // Also bound at build time: it follows the same transform captured when the list was
-        // built, and the step ends only when a sale raises OnFinishSell.
-        tutorials.Add(new CamFollowTutorial(UnityEngine.Object.FindObjectOfType<BasePersonCom>().transform, Events.OnFinishSell, panel, Camera.main, 0.5f));//出售
+        // Also looked up when the step runs; the step ends only when a sale raises OnFinishSell.
+        tutorials.Add(new CamFollowTutorial(() => UnityEngine.Object.FindObjectOfType<BasePersonCom>().transform, Events.OnFinishSell, panel, Camera.main, 0.5f));//出售
         tutorials.Add(new ShowInfoTutorial(Mgr.localizationMgr.GetStr("Tutorial4"), panel));
         tutorials.Add(new ShowInfoTutorial(Mgr.localizationMgr.GetStr("Tutorial5"), panel));
 

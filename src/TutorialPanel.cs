@@ -124,7 +124,7 @@ public class TutorialPanel : UIObject
 
 	void OnUpdate()
 	{
-		if (currentTutorial!=null && currentTutorial.IsFinish())
+		if (isPlaying && currentTutorial!=null && currentTutorial.IsFinish())
 		{
 			currentTutorial.Exit();
 			index++;
@@ -134,6 +134,7 @@ public class TutorialPanel : UIObject
 			}
 			else
 			{
+				currentTutorial = null;
 				OnFinish();
 			}
 		}
@@ -141,7 +142,9 @@ public class TutorialPanel : UIObject
 
 	void OnFinish()
 	{
-		currentTutorial.Exit();
+		// The last step has already exited when it finished; a skip exits the current one.
+		currentTutorial?.Exit();
+		currentTutorial = null;
 		finishCb?.Invoke();
 	}
 

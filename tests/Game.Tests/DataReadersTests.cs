@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using Xunit;
 
 // Jobs 25 (table readers) and 31 (binary stream helpers), through the first commit's classes.
@@ -7,18 +8,29 @@ public class DataReadersTests
     [Fact]
     public void DataTableSkipsCommentAndEmptyLinesAndRowsPullColumnsInOrder()
     {
-        var table = new DataTable("// id\tname\tlv\n\n3\tBakery\t1.5\t4,5,6\ta,b\t1\n4\tFish\t2\t7\tc\t0\n");
+        // The tables write decimals with a point, whatever the device's language.
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            var table = new DataTable("// id\tname\tlv\n\n3\tBakery\t1.5\t4,5,6\ta,b\t1\t0.5,2\n4\tFish\t2\t7\tc\t0\n");
 
-        Assert.Equal(2, table.Count);
-        DataRow row = table[0];
-        Assert.Equal(3, row.Pull(1));
-        Assert.Equal("Bakery", row.Pull());
-        Assert.Equal(1.5f, row.Pull(1f));
-        Assert.Equal(new[] { 4, 5, 6 }, row.Pull(new int[0]));
-        Assert.Equal(new[] { "a", "b" }, row.Pull(new string[0]));
-        Assert.True(row.Pull(true));
-        Assert.Equal(4, table[1].Pull(1));
-        Assert.Equal("Fish", table[1].Pull());
+            Assert.Equal(2, table.Count);
+            DataRow row = table[0];
+            Assert.Equal(3, row.Pull(1));
+            Assert.Equal("Bakery", row.Pull());
+            Assert.Equal(1.5f, row.Pull(1f));
+            Assert.Equal(new[] { 4, 5, 6 }, row.Pull(new int[0]));
+            Assert.Equal(new[] { "a", "b" }, row.Pull(new string[0]));
+            Assert.True(row.Pull(true));
+            Assert.Equal(new[] { 0.5f, 2f }, row.Pull(new float[0]));
+            Assert.Equal(4, table[1].Pull(1));
+            Assert.Equal("Fish", table[1].Pull());
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
     }
 
     [Fact]

@@ -89,6 +89,10 @@ public class PanelTests : GameTest
         Assert.Equal(5, panel.attributes.Count);
         Assert.Single(panel.shopInfos);
         Assert.Contains(SaveStatic.GetCurrentPersonNum().ToString(), panel.attributes[1].attributeValueTxt.text);
+        // A shop opened while the panel is up gets its own row at the next refresh.
+        SaveStatic.UnlockShop(1);
+        SaveStatic.SetCoin(SaveStatic.GetCoin() + 1);
+        Assert.Equal(SaveStatic.GetShopModelById(1).GetName(), panel.shopInfos[1].titleTxt.text);
         Tap(panel.m_panel.CloseBtn);
         Assert.Null(Mgr.uiMgr.Get<TownInfoPanel>());
     }
@@ -124,6 +128,12 @@ public class PanelTests2 : GameTest
     [Fact]
     public void DiamondUpgradesCostDiamondsAndRaiseTheirLevel()
     {
+        // The diamond-upgrade quest, already done when the game starts.
+        BootManagers();
+        QuestInfo quests = Mgr.saveMgr.Load<QuestInfo>();
+        quests.currentQuests.Add(new QuestProgress(16, "1"));
+        Mgr.saveMgr.Save(quests);
+        Restart();
         StartReturningPlayer();
         SaveStatic.SetDiamond(100);
         Assert.True(Device.ClickUI("GamePanel/Bottom/DiamondUpgradeBtn"));
@@ -134,6 +144,7 @@ public class PanelTests2 : GameTest
         Assert.True(Device.ClickUI(row));
         Assert.Equal(1, SaveStatic.GetDiamondModel().GetLv(eDiamondType.AllShopProfitUp));
         Assert.Equal(100 - cost, SaveStatic.GetDiamond());
+        Assert.Equal(1, (int)QuestHandler.GetQuestValue(16));
 
         SaveStatic.SetDiamond(0);
         EngineLoop.Step();

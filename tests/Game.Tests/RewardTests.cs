@@ -37,6 +37,15 @@ public class RewardTests : GameTest
         Assert.Equal(1, finished);
         Assert.Equal(1, PlayerStatic.GetTodayWatchRewardADTime());
         Assert.Contains(Umeng.Analytics.events, e => e.StartsWith("RewardVideo_Test "));
+
+        // Yesterday's videos do not count for today; today's each count once.
+        PlayerRecordInfo record = Mgr.saveMgr.Load<PlayerRecordInfo>();
+        record.lastWatchADTime = TimeUtils.GetDateTimeStr(DateTime.Now.AddDays(-1));
+        Mgr.saveMgr.Save(record);
+        Mgr.adMgr.ShowRewardADOrNoADPass("RewardVideo_Test", results.Add);
+        EngineLoop.Step();
+        Mgr.adMgr.ShowRewardADOrNoADPass("RewardVideo_Test", results.Add);
+        Assert.Equal(2, PlayerStatic.GetTodayWatchRewardADTime());
     }
 
     [Fact]
@@ -58,8 +67,37 @@ public class RewardTests : GameTest
         EvtDispatcher.AddListener(Events.OnFinishSell, a => SaveStatic.SetShopStock(0, SaveStatic.GetShopStock(0) + 1));
         EngineLoop.Run(2.1f);
         Assert.True(SaveStatic.GetShopStock(0) >= 3);
-        EngineLoop.Run(GameStatic.GetQuickProduceSec());
+        // A second boost granted meanwhile runs its full time after the first one's ends.
+        EvtDispatcher.Trigger(Events.OnQuickProduce, GameStatic.GetQuickProduceSec());
+        EngineLoop.Run(GameStatic.GetQuickProduceSec() - 1.5f);
+        Assert.True(GameStatic.quickProduce);
+        EngineLoop.Run(2f);
         Assert.False(GameStatic.quickProduce);
+    }
+
+    [Fact]
+    public void QuickSellAtAPubMarksItsWaitersAndLeavesClosedTablesClosed()
+    {
+        BootManagers();
+        var pub = new GameObject("Pub").AddComponent<PubSellAreaCom>();
+        for (int i = 0; i < 2; i++)
+        {
+            pub.tables.Add(new GameObject("Table" + i).transform);
+            new GameObject("ServePos").transform.SetParent(pub.tables[i]);
+        }
+        for (int i = 0; i < 3; i++)
+        {
+            pub.waiters.Add(new GameObject("Waiter" + i).AddComponent<WaiterCom>());
+        }
+        pub.InitSellArea(0, 3, 1, 1f, 1f);
+        pub.SetOpen(true);
+        pub.SetMaxQueueNum(1);
+
+        pub.AddQuickSellEff(5f);
+
+        Assert.True(pub.tables[0].gameObject.activeSelf);
+        Assert.False(pub.tables[1].gameObject.activeSelf);
+        Assert.All(pub.waiters, w => Assert.Single(w.transform));
     }
 
     [Fact]

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Numerics;
 using UnityEngine;
 using Xunit;
+using Vector3 = UnityEngine.Vector3;
 
 // The start and the town (issue 5): jobs 1-4 through the start example's path.
 public class TownTests : GameTest
@@ -35,6 +36,12 @@ public class TownTests : GameTest
         Assert.All(sales, id => Assert.Equal(0, id));
         Assert.Equal(coins + profit * sales.Count, SaveStatic.GetCoin());
         Assert.Contains(SaveStatic.GetCoin().ToString().Substring(0, 1), Mgr.uiMgr.Get<TopBarPanel>().m_panel.CoinTxt.text);
+
+        // A customer sped up keeps the double speed as he walks on.
+        BasePersonCom person = town.AddPerson(Vector3.zero, ePersonComeFrom.Normal);
+        person.Acc(5f);
+        person.MoveTo(new Vector3(5, 0, 0));
+        Assert.True(person.GetAgent().speed > GameStatic.GetPersonWalkSpeed() + 0.5f);
     }
 
     [Fact]

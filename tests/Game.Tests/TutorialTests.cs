@@ -94,6 +94,42 @@ public class TutorialTests : GameTest
     }
 
     [Fact]
+    public void TheNewPlayerTutorialFollowsThePersonItBringsIntoAnEmptyTown()
+    {
+        StartReturningPlayer();
+        foreach (BasePersonCom p in Object.FindObjectsOfType<BasePersonCom>())
+        {
+            EvtDispatcher.Trigger(Events.OnPersonArriveDeadPos, p);
+        }
+        Object.FindObjectOfType<TownCom>().autoRun = false;
+
+        TutorialMgr.AddNewTutorial();
+
+        Assert.Contains("ClickTutorial", Follow(Mgr.uiMgr.Get<TutorialPanel>(), 5));
+    }
+
+    [Fact]
+    public void ATutorialHoldsItsStepWhilePausedAndFinishesOnce()
+    {
+        StartReturningPlayer();
+        TutorialPanel panel = Mgr.uiMgr.Add<TutorialPanel>(false);
+        int finished = 0;
+        panel.ShowTutorial(new List<BaseTutorial> { new ShowInfoTutorial("a", panel), new ShowInfoTutorial("b", panel) }, () => finished++);
+        panel.Start();
+
+        panel.Pause();
+        Tap(panel.m_panel.TapToContinueBtn);
+        Assert.Equal("a", panel.m_panel.InfoTxt.text);
+        panel.Start();
+        EngineLoop.Step();
+        Tap(panel.m_panel.TapToContinueBtn);
+        EngineLoop.Run(0.5f);
+
+        Assert.Equal("b", panel.m_panel.InfoTxt.text);
+        Assert.Equal(1, finished);
+    }
+
+    [Fact]
     public void TheStockSignUpShipAndTownTutorialsRunAtTheirTriggers()
     {
         StartReturningPlayer();

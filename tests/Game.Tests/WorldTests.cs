@@ -138,8 +138,30 @@ public class CalledPartsTests : GameTest
         Assert.Equal(2, basket.currentIndex);
         Assert.Equal(1, boat.currentIndex);
         Assert.True(EngineLoop.RunUntil(() => basket.currentIndex == 0, 5));
+        // Reset sends the worker back to the start of his route.
+        anim.Reset();
+        anim.Play();
+        Assert.Equal(0, anim.currentWay);
+        Assert.Equal(anim.wayPoints[0].position, agent.transform.position);
         Assert.True(EngineLoop.RunUntil(() => boat.currentIndex == 2, 5));
         Assert.True(EngineLoop.RunUntil(() => boat.currentIndex == 0, 5));
+
+        // A boat placed later still waits at its first point; a paused basket stays where it is.
+        var late = new GameObject("LateBoat").AddComponent<BoatCom>();
+        late.vecs = new List<Vector3> { Vector3.zero, new Vector3(3, 0, 0) };
+        late.delays = new List<float> { 1f };
+        var slow = new GameObject("SlowBasket").AddComponent<BasketCom>();
+        slow.vecs = new List<Vector3> { Vector3.zero, Vector3.one };
+        slow.gem = new GameObject("Gem");
+        EngineLoop.Run(0.5f);
+        Assert.Equal(0, late.currentIndex);
+        slow.DOPause();
+        Vector3 paused = slow.transform.localPosition;
+        EngineLoop.Run(0.5f);
+        Assert.Equal(paused, slow.transform.localPosition);
+        slow.DOPlay();
+        EngineLoop.Run(0.5f);
+        Assert.NotEqual(paused, slow.transform.localPosition);
     }
 
     [Fact]
