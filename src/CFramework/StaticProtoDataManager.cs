@@ -8,6 +8,7 @@ namespace CFramework
     public class StaticProtoDataManager : IProtoManager,IMgr
     {
         WWW www;
+        IEnumerator loading;
         float progressValue = 0f;
 
         public bool IsInited(){
@@ -27,7 +28,7 @@ namespace CFramework
         public void Init(){
             this.InitPath();
             if(SupportBehavior.inst != null) {
-                SupportBehavior.inst.StartCoroutine(this.LoadProtoFiles());
+                SupportBehavior.inst.StartCoroutine(loading = this.LoadProtoFiles());
             }
         }
 
@@ -48,14 +49,21 @@ namespace CFramework
         }
 
         private IEnumerator LoadProtoFiles(){
-            www = new WWW(PROTO_PATH);
-            // Read before the download yields, so GetProgress keeps its starting value rather than
-            // following the download.
+            // The request takes a URL: a plain file path gets the file scheme.
+            www = new WWW(PROTO_PATH.Contains("://") ? PROTO_PATH : "file://" + PROTO_PATH);
+            // GetProgress follows the download frame by frame.
+            while (!www.isDone) {
+                progressValue = www.progress;
+                yield return null;
+            }
             progressValue = www.progress;
-            yield return www;
-            // IsInited turns true only after this line; any read error throws inside the
-            // coroutine.
-            m_data = Serializer.Deserialize<DataSources>(new MemoryStream(www.bytes));
+            // IsInited turns true only after a read without error.
+            if (string.IsNullOrEmpty(www.error)) {
+                m_data = Serializer.Deserialize<DataSources>(new MemoryStream(www.bytes));
+            } else {
+                Debug.LogError("Static data could not be read: " + www.error);
+            }
+            www.Dispose();
         }
 
         public float GetProgress(){
@@ -64,7 +72,7 @@ namespace CFramework
 
         public void Dispose(){
             if (SupportBehavior.inst != null) {
-                SupportBehavior.inst.StopCoroutine(this.LoadProtoFiles());
+                SupportBehavior.inst.StopCoroutine(loading);
             }
             m_data = null;
         }

@@ -174,11 +174,12 @@ namespace UnityEngine {
         public static void DeleteAll() { Values.Clear(); Save(); }
     }
 
-    /// <summary>Reads a local path (or file:// URL) at once.</summary>
+    /// <summary>Reads a local file at once; as in the engine, it takes a URL (file://), not a path.</summary>
     public class WWW : IDisposable {
         public WWW(string url) {
-            string path = url.StartsWith("file://") ? url.Substring(7) : url;
-            if (File.Exists(path)) bytes = File.ReadAllBytes(path);
+            string path = url.StartsWith("file://") ? url.Substring(7) : null;
+            if (path == null) error = "Not a URL: " + url;
+            else if (File.Exists(path)) bytes = File.ReadAllBytes(path);
             else error = "File not found: " + path;
             progress = 1f;
             isDone = true;

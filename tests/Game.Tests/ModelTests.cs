@@ -10,8 +10,11 @@ public class ModelTests : GameTest
     [Fact]
     public void TheTableExportLoadsBackIntoTheGame()
     {
-        string file = Path.Combine(saveDir, "DataSources.bytes");
-        Directory.CreateDirectory(saveDir);
+        // A copy under the save folder comes first.
+        string file = Path.Combine(saveDir, "Protos", "DataSources.bytes");
+        Directory.CreateDirectory(Path.GetDirectoryName(file));
+        string oldPath = CFramework.StaticProtoDataManager.PROTO_PATH;
+        CFramework.StaticProtoDataManager.PROTO_PATH = file;
         TableExport.Main(new[] { Path.Combine(Application.projectRoot, "Assets", "Tables"), file });
         DataSources exported;
         using (var s = File.OpenRead(file))
@@ -25,6 +28,7 @@ public class ModelTests : GameTest
         Assert.Equal(new[] { 0, 1 }, DicStatic.GetTownDataById(0).UnlockShops);
         Assert.Equal(exported.m_QuestData[2].Value, loaded.m_QuestData[2].Value);
         Assert.Equal(4, SaveStatic.GetAllTownModels().Count);
+        CFramework.StaticProtoDataManager.PROTO_PATH = oldPath;
     }
 
     [Fact]
@@ -49,6 +53,20 @@ public class ModelTests : GameTest
         Assert.True(SaveStatic.GetShopProfitById(0) > profit);
         Assert.True(SaveStatic.GetCurrentProduceSecByShopId(0) < produce);
         Assert.True(SaveStatic.GetCurrentShopUpgradeCost(0) < cost);
+
+        // A decimal in the data reads the same where the language writes decimals with a comma.
+        bakery.SetPFITUp("1.5");
+        profit = bakery.GetProfit(4);
+        System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+        try
+        {
+            Assert.Equal(profit, bakery.GetProfit(4));
+        }
+        finally
+        {
+            System.Globalization.CultureInfo.CurrentCulture = culture;
+        }
     }
 
     [Fact]
