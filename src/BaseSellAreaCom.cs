@@ -162,10 +162,10 @@ public class BaseSellAreaCom : MonoBehaviour {
 
 	public virtual void AddQuickSellEff(float sec){
 		for (int i = 0; i < sellers.Count; i++) {
-			var go1 = Mgr.effectMgr.CreateEffect("SpdUpEff", sellers[i].posTrans.position, true, sec);
-			go1.transform.SetParent(sellers[i].posTrans);
-			go1.transform.localScale = Vector3.one;
-			go1.transform.localPosition = Vector3.zero;
+			var effectGo = Mgr.effectMgr.CreateEffect("SpdUpEff", sellers[i].posTrans.position, true, sec);
+			effectGo.transform.SetParent(sellers[i].posTrans);
+			effectGo.transform.localScale = Vector3.one;
+			effectGo.transform.localPosition = Vector3.zero;
 		}
 	}
 

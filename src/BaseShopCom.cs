@@ -115,8 +115,8 @@ public class BaseShopCom : MonoBehaviour
         if (shopId == GetId())
         {
             // The seller count is read from the third argument; the second is not used here.
-            int level = (int)args[2];
-            sellArea.SetOpenedSellerNum(level);
+            int sellerNum = (int)args[2];
+            sellArea.SetOpenedSellerNum(sellerNum);
         }
     }
     void OnSellSecLvChange(params object[] args)
@@ -138,7 +138,6 @@ public class BaseShopCom : MonoBehaviour
         int shopId = (int)args[0];
         if (shopId == GetId())
         {
-            int level = (int)args[2];
             RefreshProduceSec();
         }
     }
@@ -264,7 +263,6 @@ public class BaseShopCom : MonoBehaviour
     void RefreshCurrentShopStockEff()
     {
         var data = GetData();
-        int shopId = data.GetId();
         var splitShop = GetCurrentSplitShop();
         int storeLv = data.GetStockLv(data.GetStock(), data.GetCurrentMaxGoodStore());
         splitShop.SetStoredGoodsEff(storeLv);

@@ -5,7 +5,7 @@ public class ChestCom : MonoBehaviour
 {
   private void OnClick()
   {
-    EvtDispatcher.Trigger(Events.OnChestClicked, (object) this.transform.position);
+    EvtDispatcher.Trigger(Events.OnChestClicked, this.transform.position);
     this.ShowAnimOff();
   }
 
@@ -15,7 +15,7 @@ public class ChestCom : MonoBehaviour
     // again.
     this.GetComponent<Collider>().enabled = false;
     this.gameObject.transform.localScale = Vector3.one;
-    ShortcutExtensions.DOScale(this.gameObject.transform, 0.0f, 0.5f).OnComplete((TweenCallback) (() => this.gameObject.SetActive(false)));
+    this.gameObject.transform.DOScale(0.0f, 0.5f).OnComplete(() => this.gameObject.SetActive(false));
   }
 
   /// <summary>
@@ -24,7 +24,7 @@ public class ChestCom : MonoBehaviour
   public void ShowAnimOn()
   {
     this.gameObject.transform.localScale = Vector3.zero;
-    ShortcutExtensions.DOScale(this.gameObject.transform, 1.5f, 0.5f);
+    this.gameObject.transform.DOScale(1.5f, 0.5f);
   }
 
   public void SetEnable(bool enable) => this.gameObject.SetActive(enable);

@@ -37,10 +37,10 @@ public class ClickTutorial : BaseTutorial
       if(uiCam != null && sceneCam != null){
           //calc to uicam
           Vector3 worldOffset = clickTarget.position + new Vector3(0f, 1.5f, 0f);
-          Vector3 screenV00 = RectTransformUtility.WorldToScreenPoint(sceneCam, worldOffset);
+          Vector3 screenPoint = RectTransformUtility.WorldToScreenPoint(sceneCam, worldOffset);
           // E.g. on a 1920x1080 screen, (960, 540) maps to (0, 0).
-          screenV00 -= new Vector3(Screen.width/2f, Screen.height/2f, 0);
-          screenPosition = screenV00 / scale;
+          screenPoint -= new Vector3(Screen.width/2f, Screen.height/2f, 0);
+          screenPosition = screenPoint / scale;
       }else{
         // Without both cameras, the hole falls back to the screen centre.
         this.screenPosition = Vector3.zero;

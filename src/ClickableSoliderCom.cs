@@ -28,7 +28,7 @@ public class ClickableSoliderCom : MonoBehaviour
     if (!this.canClick)
       return;
     EvtDispatcher.Trigger(Events.OnClickSignup);
-    Mgr.uiMgr.Add<SignupPanel>(true).commanderCb = new Action(this.OnClickCb);
+    Mgr.uiMgr.Add<SignupPanel>(true).commanderCb = this.OnClickCb;
   }
 
   /// <summary>

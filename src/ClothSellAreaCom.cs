@@ -48,17 +48,17 @@ public class ClothSellAreaCom : BaseSellAreaCom {
 			qNum[0] = n / 2;
 			qNum.Add(n - qNum[0]);
 		}
-		int i1 = 0;
+		int qIndex = 0;
 		foreach (var sellPos in queue) {
 			if(sellPos.Key.IsOpen()) {
 				List<BaseQueuePos> posList = sellPos.Value;
-				if(qNum.Count <= i1) {
-					i1 = qNum.Count - 1;
+				if(qNum.Count <= qIndex) {
+					qIndex = qNum.Count - 1;
 				}
 				for (int i = 0; i < posList.Count; i++) {
-					posList[i].SetOpen(i < qNum[i1]);
+					posList[i].SetOpen(i < qNum[qIndex]);
 				}
-				i1++;
+				qIndex++;
 			}
 		}
 	}
@@ -82,11 +82,11 @@ public class ClothSellAreaCom : BaseSellAreaCom {
 	public override int GetCurrentQueueNum() {
 		int num = 0;
 		foreach (var sp in queue){
-			var sellPos = sp.Value;
-			for (int i = 0; i < sellPos.Count; i++) {
+			var posList = sp.Value;
+			for (int i = 0; i < posList.Count; i++) {
 				// Counts only customers who have reached an open queue spot, not those still
 				// walking or being served.
-				if(!sellPos[i].IsEmpty() && sellPos[i].IsOpen() && sellPos[i].HasArrive()) {
+				if(!posList[i].IsEmpty() && posList[i].IsOpen() && posList[i].HasArrive()) {
 					num++;
 				}
 			}
@@ -104,14 +104,14 @@ public class ClothSellAreaCom : BaseSellAreaCom {
 			queue.Clear();
 			sellers.Clear();
 			for (int i = 0; i < sellQueues.Count; i++) {
-				var sellQueue1 = sellQueues[i];
-				var sellPos1 = new BaseSellPos(sellQueue1.sellPos, sellQueue1.sellerTrans.gameObject, i < sellerNum);
-				sellers.Add(sellPos1);
+				var sellQueue = sellQueues[i];
+				var sellPos = new BaseSellPos(sellQueue.sellPos, sellQueue.sellerTrans.gameObject, i < sellerNum);
+				sellers.Add(sellPos);
 				List<BaseQueuePos> pList = new List<BaseQueuePos>();
-				for (int j = 0; j < sellQueue1.queuePos.Count; j++) {
-					pList.Add(new BaseQueuePos(sellQueue1.queuePos[j]));
+				for (int j = 0; j < sellQueue.queuePos.Count; j++) {
+					pList.Add(new BaseQueuePos(sellQueue.queuePos[j]));
 				}
-				queue.Add(sellPos1, pList);
+				queue.Add(sellPos, pList);
 			}
 			// Applies open state and queue limits to the freshly built sellers.
 			RefreshSellers();

@@ -70,7 +70,7 @@ public class CommanderCom : MonoBehaviour
       return;
     SignupPanel panel = Mgr.uiMgr.Add<SignupPanel>(true);
     EvtDispatcher.Trigger(Events.OnClickSignup);
-    panel.commanderCb = (Action) (() => this.GoingOut());
+    panel.commanderCb = () => this.GoingOut();
   }
 
   public void GoingOut()
@@ -93,13 +93,12 @@ public class CommanderCom : MonoBehaviour
     int index = 0;
     while (index < this.team.Count)
     {
-      if ((UnityEngine.Object) this.team[index] == (UnityEngine.Object) null || (UnityEngine.Object) this.team[index].gameObject == (UnityEngine.Object) null)
+      if (this.team[index] == null || this.team[index].gameObject == null)
         return;
       this.team[index].gameObject.SetActive(true);
       this.team[index].GoToBirth();
       await Task.Delay(1000);
-      int num = index;
-      index = num + 1;
+      index++;
     }
   }
 
@@ -109,15 +108,14 @@ public class CommanderCom : MonoBehaviour
     int index = 0;
     while (index < this.team.Count)
     {
-      if ((UnityEngine.Object) this.team[index] == (UnityEngine.Object) null || (UnityEngine.Object) this.team[index].gameObject == (UnityEngine.Object) null)
+      if (this.team[index] == null || this.team[index].gameObject == null)
         return;
       this.team[index].gameObject.SetActive(true);
       this.team[index].GoToTarget();
       await Task.Delay(1000);
-      int num = index;
-      index = num + 1;
+      index++;
     }
   }
 
-  public void Dead() => UnityEngine.Object.Destroy((UnityEngine.Object) this.gameObject);
+  public void Dead() => UnityEngine.Object.Destroy(this.gameObject);
 }

@@ -21,16 +21,14 @@ public class DiamondShopModel
     {
         DiamondShopData constData = GetDataByType(t);
         Type constType = typeof(DiamondShopData);
-        int nextGLv = info.GetLv(t) + 1;
-        int nextNeedDiamond = 0;
-        if (nextGLv > GetDataByType(t).MaxLv)
+        int nextLv = info.GetLv(t) + 1;
+        if (nextLv > GetDataByType(t).MaxLv)
         {
             return 0;
         }
         // Cost is read by reflection from a field named "Lv" plus the next level, e.g. level 2
         // reads field Lv3; a missing field for a level up to MaxLv would fail here.
-        nextNeedDiamond = (int)constType.GetField("Lv" + nextGLv).GetValue(constData);
-        return nextNeedDiamond;
+        return (int)constType.GetField("Lv" + nextLv).GetValue(constData);
     }
     public string GetIconName(eDiamondType t)
     {
@@ -49,12 +47,12 @@ public class DiamondShopModel
         return info.GetLv(t);
     }
     /// <summary>
-    /// Only enum values below 7 are cost-cut types; others throw.
+    /// Only the per-shop cost-cut types (BakeryCostLow to JewelryCostLow) are accepted; others throw.
     /// </summary>
     public float GetCostLowPercent(eDiamondType t)
     {
         int lv = info.GetLv(t);
-        if ((int)t < 7)
+        if (t < eDiamondType.AllShopProduceCostLow)
         {
             DiamondShopData constData = GetDataByType(t);
             // Bonus grows linearly: e.g. Upgrade 0.05 at level 3 gives 0.15.
@@ -65,8 +63,8 @@ public class DiamondShopModel
     public float GetSpdUpPercent(eDiamondType t)
     {
         int lv = info.GetLv(t);
-        // Only enum values 9 to 15 are speed-up types.
-        if ((int)t >= 9 && (int)t < 16)
+        // Only the per-shop speed-up types (BakerySpdUp to JewelrySpdUp) are accepted.
+        if (t >= eDiamondType.BakerySpdUp && t < eDiamondType.AllShopSellSpdUp)
         {
             DiamondShopData constData = GetDataByType(t);
             return constData.Upgrade * lv;

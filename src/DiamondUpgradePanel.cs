@@ -74,7 +74,7 @@ public class DiamondUpgradePanel : UIObject
         // The percentage is rounded to a whole number, e.g. 0.125 becomes "13%".
         item.increaseTxt.text = (100 * SaveStatic.GetIncreasePrecent(t, lv)).ToString("0") + "%";
         // Resets the max-level state first, since rows are refreshed in place.
-        item.SetIsFullLv(!true);
+        item.SetIsFullLv(false);
         if(lv == 0)
         {
             item.increaseTxt.text = "";

@@ -36,8 +36,8 @@ public class JavaUnityManager : MonoSingleton<JavaUnityManager>, IMgr {
         // callback.
         onGetInstallRefCb = cb;
 
-        AndroidJavaClass jc1 = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        AndroidJavaObject jo1 = jc1.GetStatic<AndroidJavaObject>("currentActivity");
+        AndroidJavaClass unityPlayerClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        AndroidJavaObject currentActivity = unityPlayerClass.GetStatic<AndroidJavaObject>("currentActivity");
         
 
         javaClass?.Dispose();
@@ -47,9 +47,9 @@ public class JavaUnityManager : MonoSingleton<JavaUnityManager>, IMgr {
         javaClass.Call("SetUnityObject", new object[] {gameObject.name});
 
         // "OnReceiveInstallRef" must match the C# method below, or the reply reaches no handler.
-        javaClass.Call(GET_INSTALL_REF, new object[] { jo1, "OnReceiveInstallRef" });
-        jo1.Dispose();
-        jc1.Dispose();
+        javaClass.Call(GET_INSTALL_REF, new object[] { currentActivity, "OnReceiveInstallRef" });
+        currentActivity.Dispose();
+        unityPlayerClass.Dispose();
     }
 
     /// <summary>

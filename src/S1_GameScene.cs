@@ -21,8 +21,8 @@ public class S1_GameScene : BaseFSMCom {
     }
 
     private void CheckOldUsersSave() {
-        int num = SaveStatic.GetOpenShopNum();
-        if (SaveStatic.GetCurrentTownModel().GetUnlockShops().Length < num) {
+        int openShopNum = SaveStatic.GetOpenShopNum();
+        if (SaveStatic.GetCurrentTownModel().GetUnlockShops().Length < openShopNum) {
             SaveStatic.SetCurrentTownIdAndUnlockWithoutEvent(3);
         }
     }

@@ -53,7 +53,6 @@ public class ShopModel
   /// </summary>
   public int GetLastProductShopLv()
   {
-    this.GetCurrentLv();
     int productLv = this.GetCurrentProductLv();
     return this.GetUnlockStoreLvl()[productLv];
   }
@@ -64,7 +63,6 @@ public class ShopModel
   /// </summary>
   public int GetNextProductShopLv()
   {
-    this.GetCurrentLv();
     int lv = this.GetCurrentProductLv() + 1;
     return lv >= this.GetUnlockStoreLvl().Length ? this.GetUnlockStoreLvl()[this.GetUnlockStoreLvl().Length - 1] : this.GetUnlockStoreLvl()[lv];
   }
@@ -105,31 +103,31 @@ public class ShopModel
   public int GetMaxGoodStore(int lv) => this.GetMaxGoods()[this.GetProductLv(lv)];
 
   /// <summary>
-  /// UnlockStoreLvl must be ascending. This counts the entries up to l and subtracts one, e.g. {1,
-  /// 25, 50} gives l=30 → 1 and l=0 → -1. It throws when l reaches the last entry, so that entry
+  /// UnlockStoreLvl must be ascending. This counts the entries up to lv and subtracts one, e.g. {1,
+  /// 25, 50} gives lv=30 → 1 and lv=0 → -1. It throws when lv reaches the last entry, so that entry
   /// must lie above every reachable level.
   /// </summary>
-  public int GetProductLv(int l)
+  public int GetProductLv(int lv)
   {
     int productLv = -1;
     for (int index = 0; index < this.GetUnlockStoreLvl().Length; ++index)
     {
-      if (this.GetUnlockStoreLvl()[index] <= l)
+      if (this.GetUnlockStoreLvl()[index] <= lv)
         ++productLv;
       else
         return productLv;
     }
-    throw new Exception("No unlock store lvl list found! id:" + l.ToString());
+    throw new Exception("No unlock store lvl list found! id:" + lv.ToString());
   }
 
   /// <summary>
-  /// True only when l is exactly one of the unlock levels.
+  /// True only when lv is exactly one of the unlock levels.
   /// </summary>
-  public bool IsProductLv(int l)
+  public bool IsProductLv(int lv)
   {
     for (int index = 0; index < this.GetUnlockStoreLvl().Length; ++index)
     {
-      if (this.GetUnlockStoreLvl()[index] == l)
+      if (this.GetUnlockStoreLvl()[index] == lv)
         return true;
     }
     return false;
@@ -137,14 +135,14 @@ public class ShopModel
 
   public string GetCurrentProductIcon()
   {
-    int product = this.GetProducts()[this.GetCurrentProductLv()];
+    int productId = this.GetProducts()[this.GetCurrentProductLv()];
     List<ProductData> mProductData = Mgr.protoMgr.GetData().m_ProductData;
     for (int index = 0; index < mProductData.Count; ++index)
     {
-      if (mProductData[index].Id == product)
+      if (mProductData[index].Id == productId)
         return mProductData[index].Icon;
     }
-    throw new Exception("Found no icon for this product ID:" + product.ToString());
+    throw new Exception("Found no icon for this product ID:" + productId.ToString());
   }
 
   public string GetCurrentProductName()
@@ -154,15 +152,15 @@ public class ShopModel
     SystemLanguage systemLanguage = Application.systemLanguage;
     if (systemLanguage == SystemLanguage.Chinese)
       systemLanguage = SystemLanguage.ChineseSimplified;
-    string str = systemLanguage.ToString();
-    int product = this.GetProducts()[this.GetCurrentProductLv()];
+    string languageField = systemLanguage.ToString();
+    int productId = this.GetProducts()[this.GetCurrentProductLv()];
     List<ProductData> mProductData = Mgr.protoMgr.GetData().m_ProductData;
     for (int index = 0; index < mProductData.Count; ++index)
     {
-      if (mProductData[index].Id == product)
-        return mProductData[index].GetType().GetField(str) == null ? mProductData[index].English : mProductData[index].GetType().GetField(str).GetValue(mProductData[index]).ToString();
+      if (mProductData[index].Id == productId)
+        return mProductData[index].GetType().GetField(languageField) == null ? mProductData[index].English : mProductData[index].GetType().GetField(languageField).GetValue(mProductData[index]).ToString();
     }
-    throw new Exception("Found no icon for this product ID:" + product.ToString());
+    throw new Exception("Found no icon for this product ID:" + productId.ToString());
   }
 
   /// <summary>
@@ -194,13 +192,13 @@ public class ShopModel
   public BigInteger GetProfit(int lv)
   {
     int productLv = this.GetProductLv(lv);
-    BigInteger bigInteger = (BigInteger) 1;
+    BigInteger multi = 1;
     for (int index = 0; index < this.GetPFITUpMulti().Length; ++index)
     {
       if (productLv >= index)
-        bigInteger *= new BigInteger(this.GetPFITUpMulti()[index]);
+        multi *= new BigInteger(this.GetPFITUpMulti()[index]);
     }
-    return bigInteger * (BigInteger.Parse(this.GetPFIT()) + new BigInteger(lv * float.Parse(this.GetPFITUp(), CultureInfo.InvariantCulture)));
+    return multi * (BigInteger.Parse(this.GetPFIT()) + new BigInteger(lv * float.Parse(this.GetPFITUp(), CultureInfo.InvariantCulture)));
   }
 
   public int GetSellerLv(int id) => this.info.sellEmployeeLvs[id];
@@ -214,10 +212,10 @@ public class ShopModel
   /// </summary>
   public float GetCurrentSellSec(int sellerId)
   {
-    return this.info.sellEmployeeLvs.Length <= sellerId ? this.data.SPersonSec : this.data.SPersonSec - this.data.SPersonSecUp * 100f * (1f - Mathf.Pow(0.97f, (float) this.info.sellEmployeeLvs[sellerId]));
+    return this.info.sellEmployeeLvs.Length <= sellerId ? this.data.SPersonSec : this.data.SPersonSec - this.data.SPersonSecUp * 100f * (1f - Mathf.Pow(0.97f, this.info.sellEmployeeLvs[sellerId]));
   }
 
-  public float GetSellSec(int lv) => this.data.SPersonSec - this.data.SPersonSecUp * 100f * (1f - Mathf.Pow(0.97f, (float) lv));
+  public float GetSellSec(int lv) => this.data.SPersonSec - this.data.SPersonSecUp * 100f * (1f - Mathf.Pow(0.97f, lv));
 
   public float GetCurrentProduceSec() => this.GetProduceSec(this.info.produceSpeedLv);
 
@@ -227,7 +225,7 @@ public class ShopModel
   /// </summary>
   public float GetProduceSec(int lv)
   {
-    return this.data.PProduceSec - this.data.PProduceSecUp * 100f * (1f - Mathf.Pow(0.97f, (float) lv));
+    return this.data.PProduceSec - this.data.PProduceSecUp * 100f * (1f - Mathf.Pow(0.97f, lv));
   }
 
   /// <summary>
@@ -237,13 +235,13 @@ public class ShopModel
   public BigInteger GetNextSellLvCost(int sellerId)
   {
     int sellEmployeeLv = this.info.sellEmployeeLvs[sellerId];
-    return Mathf.Pow(this.GetSPersonUpPow(), (float) sellEmployeeLv) != float.PositiveInfinity ? NumberUtils.Mutifloat(BigInteger.Parse(this.GetSPersonUpCoin()), Mathf.Pow(this.GetSPersonUpPow(), (float) sellEmployeeLv)) : BigInteger.Parse(this.GetSPersonUpCoin()) * NumberUtils.PowBigInt(this.GetSPersonUpPow(), sellEmployeeLv);
+    return Mathf.Pow(this.GetSPersonUpPow(), sellEmployeeLv) != float.PositiveInfinity ? NumberUtils.Mutifloat(BigInteger.Parse(this.GetSPersonUpCoin()), Mathf.Pow(this.GetSPersonUpPow(), sellEmployeeLv)) : BigInteger.Parse(this.GetSPersonUpCoin()) * NumberUtils.PowBigInt(this.GetSPersonUpPow(), sellEmployeeLv);
   }
 
   public BigInteger GetNextProfitLvCost()
   {
     int currentLv = this.GetCurrentLv();
-    return Mathf.Pow(this.GetPFITUpPow(), (float) currentLv) != float.PositiveInfinity ? NumberUtils.Mutifloat(BigInteger.Parse(this.GetPFITUpCoin()), Mathf.Pow(this.GetPFITUpPow(), (float) currentLv)) : BigInteger.Parse(this.GetPFITUpCoin()) * NumberUtils.PowBigInt(this.GetPFITUpPow(), currentLv);
+    return Mathf.Pow(this.GetPFITUpPow(), currentLv) != float.PositiveInfinity ? NumberUtils.Mutifloat(BigInteger.Parse(this.GetPFITUpCoin()), Mathf.Pow(this.GetPFITUpPow(), currentLv)) : BigInteger.Parse(this.GetPFITUpCoin()) * NumberUtils.PowBigInt(this.GetPFITUpPow(), currentLv);
   }
 
   /// <summary>
@@ -257,9 +255,8 @@ public class ShopModel
     int index = 0;
     while (index < products.Length)
     {
-      productDatas.Add(Mgr.protoMgr.GetData().m_ProductData.Find((Predicate<ProductData>) (p => p.Id == products[index])));
-      int num = index;
-      index = num + 1;
+      productDatas.Add(Mgr.protoMgr.GetData().m_ProductData.Find(p => p.Id == products[index]));
+      index++;
     }
     return productDatas;
   }
@@ -269,7 +266,7 @@ public class ShopModel
   public BigInteger GetNextProduceLvCost()
   {
     int produceSpeedLv = this.info.produceSpeedLv;
-    return Mathf.Pow(this.GetPCDUpPow(), (float) produceSpeedLv) != float.PositiveInfinity ? NumberUtils.Mutifloat(BigInteger.Parse(this.GetPCDUpCoin()), Mathf.Pow(this.GetPCDUpPow(), (float) produceSpeedLv)) : BigInteger.Parse(this.GetPCDUpCoin()) * NumberUtils.PowBigInt(this.GetPCDUpPow(), produceSpeedLv);
+    return Mathf.Pow(this.GetPCDUpPow(), produceSpeedLv) != float.PositiveInfinity ? NumberUtils.Mutifloat(BigInteger.Parse(this.GetPCDUpCoin()), Mathf.Pow(this.GetPCDUpPow(), produceSpeedLv)) : BigInteger.Parse(this.GetPCDUpCoin()) * NumberUtils.PowBigInt(this.GetPCDUpPow(), produceSpeedLv);
   }
 
   /// <summary>

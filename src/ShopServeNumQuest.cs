@@ -21,9 +21,9 @@ public class ShopServeNumQuest : BaseQuest
     {
         // The shop id is expected as an int in the third event argument.
         int shopId = (int)args[2];
-        string[] o = this.valueStr.Split(',');
-        int targetShopId = int.Parse(o[0]);
-        int targetNum = int.Parse(o[1]);
+        string[] parts = this.valueStr.Split(',');
+        int targetShopId = int.Parse(parts[0]);
+        int targetNum = int.Parse(parts[1]);
         // Only sales at the target shop count; others still reach the finish check below.
         if (shopId == targetShopId)
         {
@@ -43,8 +43,8 @@ public class ShopServeNumQuest : BaseQuest
     }
     public override int GetTargetValue()
     {
-        string[] o = this.valueStr.Split(',');
-        return int.Parse(o[1]);
+        string[] parts = this.valueStr.Split(',');
+        return int.Parse(parts[1]);
     }
 
     public override void OnFinish()

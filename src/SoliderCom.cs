@@ -18,7 +18,7 @@ public class SoliderCom : MonoBehaviour
 
   public void GoToBirth()
   {
-    if ((Object) this.agent != (Object) null)
+    if (this.agent != null)
       this.agent.SetDestination(this.birthPoint.position);
     this.gotoBirth = true;
   }
@@ -37,7 +37,7 @@ public class SoliderCom : MonoBehaviour
       // Once sent to the target, the soldier removes itself on arrival.
       if (this.transform.position.DistanceXZ(this.targetPoint.position) >= 0.1f)
         return;
-      Object.Destroy((Object) this.gameObject);
+      Object.Destroy(this.gameObject);
     }
   }
 

@@ -62,7 +62,7 @@ public class TownInfoPanel : UIObject
       // the five Refresh methods below.
       if(attributes.Count == 0){
         for(int i=0; i<5; i++){
-          GameObject g = GameObject.Instantiate(m_panel.infoAttributePrefab.gameObject) as GameObject;
+          GameObject g = GameObject.Instantiate(m_panel.infoAttributePrefab.gameObject);
           // Clones sit beside the template under the same parent so the layout arranges them.
           g.transform.SetParent(m_panel.infoAttributePrefab.transform.parent);
           g.transform.localScale = Vector3.one;
@@ -81,7 +81,7 @@ public class TownInfoPanel : UIObject
       att.SetAttributeName(Mgr.localizationMgr.GetStr("TownInfoPanelTownPerson"));
       // Counts every BasePersonCom in the scene on each refresh, so the cost grows with the number
       // of people.
-      int personNum = (int)UnityEngine.Object.FindObjectsOfType<BasePersonCom>().Length; 
+      int personNum = UnityEngine.Object.FindObjectsOfType<BasePersonCom>().Length; 
       att.SetAttributeValue(personNum.ToString());
       att.SetIcon(eAttribute.Person, new Color(0.21f, 0.73f, 0.41f));
 
@@ -97,10 +97,10 @@ public class TownInfoPanel : UIObject
     private void RefreshServeNum(){
       ShopInfoAttributeItemCom att = attributes[2];
       att.SetAttributeName(Mgr.localizationMgr.GetStr("TownInfoPanelTownServePersonNum"));
-      float serverNumPermin = SaveStatic.GetServePersonNumPermin();
+      float servePersonNumPermin = SaveStatic.GetServePersonNumPermin();
       // The rate shows one decimal place, e.g. 2.345 becomes "2.3" followed by the per-minute
       // suffix.
-      att.SetAttributeValue(serverNumPermin.ToString("0.0") + "/"+Mgr.localizationMgr.GetStr("CommonMin"));
+      att.SetAttributeValue(servePersonNumPermin.ToString("0.0") + "/"+Mgr.localizationMgr.GetStr("CommonMin"));
       att.SetIcon(eAttribute.Person, new Color(0.98f, 0.67f, 0.12f));
     }
     private void RefreshQueueNum(){
@@ -122,7 +122,7 @@ public class TownInfoPanel : UIObject
     private void InitShopInfos(){
       // One row per open shop: a shop opened after the first refresh gets its row then.
       for(int i=shopInfos.Count; i<SaveStatic.GetOpenShopNum(); i++){
-        GameObject g = GameObject.Instantiate(m_panel.shopInfoPrefab.gameObject) as GameObject;
+        GameObject g = GameObject.Instantiate(m_panel.shopInfoPrefab.gameObject);
         g.transform.SetParent(m_panel.shopInfoPrefab.transform.parent);
         g.transform.localScale = Vector3.one;
         g.SetActive(true);

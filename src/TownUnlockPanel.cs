@@ -32,7 +32,7 @@ public class TownUnlockPanel : UIObject
         if(i != 0){
            lastMulti = allTowns[i-1].GetProfitMulti();
         }
-        GameObject g = GameObject.Instantiate(m_panel.itemPrefab.gameObject, m_panel.itemPrefab.transform.transform.parent) as GameObject;
+        GameObject g = GameObject.Instantiate(m_panel.itemPrefab.gameObject, m_panel.itemPrefab.transform.parent);
         g.SetActive(true);
         TownUnlockItemCom com = g.GetComponent<TownUnlockItemCom>();
         eTownUnlockState state = eTownUnlockState.Locked;
