@@ -166,7 +166,7 @@ public class AnalyticsManager : IMgr {
     /// 看完一个广告的时候调用 今日累计看完5 10 15次视频的时间
     /// </summary>
     public void AddWatchTime() {
-        int watchNumber = PlayerStatic.GetTodayWatchRewardADTime();
+        int watchNumber = PlayerStatic.GetTodayWatchRewardADCount();
         DateTime date = PlayerStatic.GetInstallGameDate();
         TimeSpan tspan = TimeUtils.GetTimeSub(DateTime.Now, date);
         bool isThisPastHours = tspan.TotalHours < 6;

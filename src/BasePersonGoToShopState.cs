@@ -107,17 +107,17 @@ public class BasePersonGoToShopState : BaseState
         var p = (BasePersonCom)args[0];
         // args[0] is the served person and args[2] the shop id; events for other people are
         // ignored.
-        var s = (int)args[2];
+        var shopId = (int)args[2];
         if (p == person)
         {
-            if (s == shop.GetId())
+            if (shopId == shop.GetId())
             {
                 currentState = ePersonGoToShopState.goingOut;
                 person.MoveTo(shopRouter.transform.position);
             }
             else
             {
-                throw new Exception("Not right shop! sid:" + s + " name:" + p.name);
+                throw new Exception("Not right shop! sid:" + shopId + " name:" + p.name);
             }
             EvtDispatcher.RemoveListener(Events.OnFinishSell, OnFinishSell);
         }

@@ -181,7 +181,7 @@ public class DoubleRewardPanel : UIObject
         doubleRewardLastSec = SaveStatic.GetRemainDoubleRewardSec();
         // The stored value is an end time, computed as now plus the clamped remaining seconds. At
         // 5.5 hours remaining, a video gives 6 hours, not 6.5.
-        SaveStatic.SetRemainDoubleRewardSec(System.DateTime.Now.AddSeconds(Mathf.Clamp(doubleRewardLastSec + 3600, 0,
+        SaveStatic.SetStopDoubleRewardTime(System.DateTime.Now.AddSeconds(Mathf.Clamp(doubleRewardLastSec + 3600, 0,
             MAX_DOUBLE_REWARD_LAST_TIME)));
 
         EvtDispatcher.Trigger(Events.OnDoubleReward);

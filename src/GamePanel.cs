@@ -92,11 +92,11 @@ public class GamePanel : UIObject
 
     void RefreshOfflineRewardPanel()
     {
-        var lastleave = PlayerStatic.GetOfflineMins();
+        var offlineMins = PlayerStatic.GetOfflineMins();
         // Whenever more than 10 offline minutes are reported, the offline reward panel is added.
         // This also runs on every OnUpdate refresh, so the count must drop to 10 or less once the
         // reward is handled, or the panel will be added again every 0.5 s.
-        if (lastleave > 10)
+        if (offlineMins > 10)
         {
             Mgr.uiMgr.Add<OfflineRewardPanel>(true);
         }
@@ -266,14 +266,14 @@ public class GamePanel : UIObject
     void OnBuyScholar(object[] args)
     {
         //获取学者
-        var flag = (bool)args[0];
-        ShowScholar(!flag);
+        var hasScholar = (bool)args[0];
+        ShowScholar(!hasScholar);
     }
 
     void OnBuyNoAD(object[] args)
     {
-        var flag = (bool)args[0];
-        ShowNOAD(!flag);
+        var hasBoughtNoAD = (bool)args[0];
+        ShowNOAD(!hasBoughtNoAD);
     }
 
     void OnShowCoinNumEff(object[] args)
@@ -283,11 +283,11 @@ public class GamePanel : UIObject
         var numGo = GameObject.Instantiate(m_panel.SpendCoinTxtPrefab.gameObject);
         // The prefab clone's scale is saved and restored because SetParent with worldPositionStays
         // true rescales it to keep its world size.
-        var localSale = numGo.transform.localScale;
+        var localScale = numGo.transform.localScale;
         var sellNumCom = numGo.AddComponent<GamePanelSellNumCom>();
         numGo.transform.SetParent(m_panel.SpendCoinTxtPrefab.gameObject.transform.parent, true);
         numGo.transform.localPosition = Vector3.zero;
-        numGo.transform.localScale = localSale;
+        numGo.transform.localScale = localScale;
         numGo.SetActive(true);
         SetIconRootWH(sellNumCom);
         // The world position must be set before RefreshPos so the number text appears where the
@@ -529,10 +529,10 @@ public class GamePanel : UIObject
 
     void RefreshDoubleRewardTime()
     {
-        var l = SaveStatic.GetRemainDoubleRewardSec();
-        if (l > 0)
+        var remainSec = SaveStatic.GetRemainDoubleRewardSec();
+        if (remainSec > 0)
         {
-            var str = TimeUtils.GetTimeStrExact(l);
+            var str = TimeUtils.GetTimeStrExact(remainSec);
             m_panel.DoubleRewardRemainTimeTxt.gameObject.SetActive(true);
             m_panel.DoubleRewardRemainTimeTxt.text = str;
             // The background is 190 wide while the timer shows. Otherwise its width is 0, so only
@@ -582,21 +582,21 @@ public class GamePanel : UIObject
 
     void OnLeaveBecauseFullQueue(object[] args)
     {
-        var t = (BasePersonCom)args[0];
-        AddFaceIcon(t.transform, GamePanelFaceItemCom.eFaceType.Full, 2);
+        var person = (BasePersonCom)args[0];
+        AddFaceIcon(person.transform, GamePanelFaceItemCom.eFaceType.Full, 2);
     }
 
     void OnThiefSuccess(object[] args)
     {
-        var t = (ThiefCom)args[0];
+        var thief = (ThiefCom)args[0];
         // The thief face stays on screen for 8 s, while the leave faces stay for 2 s.
-        AddFaceIcon(t.transform, GamePanelFaceItemCom.eFaceType.Thief, 8);
+        AddFaceIcon(thief.transform, GamePanelFaceItemCom.eFaceType.Thief, 8);
     }
 
     void OnLeaveBecauseNoGoods(object[] args)
     {
-        var t = (BasePersonCom)args[0];
-        AddFaceIcon(t.transform, GamePanelFaceItemCom.eFaceType.NoGoods, 2);
+        var person = (BasePersonCom)args[0];
+        AddFaceIcon(person.transform, GamePanelFaceItemCom.eFaceType.NoGoods, 2);
 
         ShowNoGoodsTutorial();
     }

@@ -46,9 +46,9 @@ public class GamePanelIconCom : MonoBehaviour {
     /// point (1080,1920) gives (270,480). Returns zero when either camera is missing.
     /// </summary>
     public Vector3 GetPos() {
-        var cvs = Mgr.uiMgr.GetUICam();
+        var uiCam = Mgr.uiMgr.GetUICam();
         Camera mainCam = Camera.main;
-        if (cvs != null && mainCam != null) {
+        if (uiCam != null && mainCam != null) {
             return ((Vector3) RectTransformUtility.WorldToScreenPoint(mainCam, (target == null ? targetPos : target.position) + new Vector3(0, 1.5f, 0) + offset) -
                     new Vector3(Screen.width / 2f, Screen.height / 2f, 0)) / scale;
         }

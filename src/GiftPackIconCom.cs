@@ -50,7 +50,7 @@ public class GiftPackIconCom : MonoBehaviour {
     /// Example: a 2-hour pack shown 30 minutes ago gives 7200-1800=5400.
     /// </summary>
     private int GetLastSec() {
-        TimeSpan now = DateTime.Now - shownTime;
-        return durationHour * 60 * 60 - (int) now.TotalSeconds;
+        TimeSpan elapsed = DateTime.Now - shownTime;
+        return durationHour * 60 * 60 - (int) elapsed.TotalSeconds;
     }
 }

@@ -13,7 +13,7 @@ public class PlayerStatic
     {
         // Each call loads, changes and saves the record again, so a caller must not hold an older
         // copy and save it after this.
-        var save = Mgr.saveMgr.Load<PlayerRecordInfo>() as PlayerRecordInfo;
+        var save = Mgr.saveMgr.Load<PlayerRecordInfo>();
         save.rewardVideoWatchedNum++;
 
         // The count restarts with the first video of a calendar day after the last one watched.
@@ -36,7 +36,7 @@ public class PlayerStatic
     /// <returns></returns>
     public static DateTime GetLastWatchADTime()
     {
-        var save = Mgr.saveMgr.Load<PlayerRecordInfo>() as PlayerRecordInfo;
+        var save = Mgr.saveMgr.Load<PlayerRecordInfo>();
         return TimeUtils.GetDateTime(save.lastWatchADTime);
     }
 
@@ -44,9 +44,9 @@ public class PlayerStatic
     /// 获取今天观看视频的次数
     /// </summary>
     /// <returns></returns>
-    public static int GetTodayWatchRewardADTime()
+    public static int GetTodayWatchRewardADCount()
     {
-        var save = Mgr.saveMgr.Load<PlayerRecordInfo>() as PlayerRecordInfo;
+        var save = Mgr.saveMgr.Load<PlayerRecordInfo>();
         return save.watchVideoNumToday;
     }
 
@@ -56,27 +56,27 @@ public class PlayerStatic
     /// </summary>
     public static int GetInstallDays()
     {
-        var s = Mgr.saveMgr.Load<PlayerRecordInfo>() as PlayerRecordInfo;
+        var s = Mgr.saveMgr.Load<PlayerRecordInfo>();
         return TimeUtils.GetTimeSub(DateTime.Now, TimeUtils.GetDateTime(s.installGameDate)).Days;
     }
 
     public static void RecordLastLeaveGame()
     {
-        var save = Mgr.saveMgr.Load<PlayerRecordInfo>() as PlayerRecordInfo;
+        var save = Mgr.saveMgr.Load<PlayerRecordInfo>();
         save.lastLeaveGameDate = TimeUtils.GetDateTimeStr();
         Mgr.saveMgr.Save<PlayerRecordInfo>(save);
     }
 
     public static void RecordOpenGame()
     {
-        var save = Mgr.saveMgr.Load<PlayerRecordInfo>() as PlayerRecordInfo;
+        var save = Mgr.saveMgr.Load<PlayerRecordInfo>();
         save.lastOpenGameDate = TimeUtils.GetDateTimeStr();
         Mgr.saveMgr.Save<PlayerRecordInfo>(save);
     }
 
     public static DateTime GetInstallGameDate()
     {
-        var save = Mgr.saveMgr.Load<PlayerRecordInfo>() as PlayerRecordInfo;
+        var save = Mgr.saveMgr.Load<PlayerRecordInfo>();
         return TimeUtils.GetDateTime(save.installGameDate);
     }
 
@@ -88,7 +88,7 @@ public class PlayerStatic
     {
         // Minutes since the last recorded leave, truncated; 0 when the stored time lies in the
         // future, as after the device clock is set back.
-        var save = Mgr.saveMgr.Load<PlayerRecordInfo>() as PlayerRecordInfo;
+        var save = Mgr.saveMgr.Load<PlayerRecordInfo>();
         DateTime lastLeaveT = TimeUtils.GetDateTime(save.lastLeaveGameDate);
         if (lastLeaveT > DateTime.Now)
         {
@@ -107,7 +107,7 @@ public class PlayerStatic
     /// </summary>
     public static bool Signup()
     {
-        var save = Mgr.saveMgr.Load<PlayerRecordInfo>() as PlayerRecordInfo;
+        var save = Mgr.saveMgr.Load<PlayerRecordInfo>();
         // Compares calendar dates only, so a check-in at 23:59 allows another at 00:01 the next
         // day.
         if (string.IsNullOrEmpty(save.lastSignupDate) || TimeUtils.GetDateTime(save.lastSignupDate).Date < DateTime.Now.Date)
@@ -125,7 +125,7 @@ public class PlayerStatic
     /// </summary>
     public static int GetSignupDays()
     {
-        var save = Mgr.saveMgr.Load<PlayerRecordInfo>() as PlayerRecordInfo;
+        var save = Mgr.saveMgr.Load<PlayerRecordInfo>();
         return save.signupDays;
     }
 
@@ -135,7 +135,7 @@ public class PlayerStatic
     public static bool CanSignup()
     {
         // Uses the same rule as Signup, so a true result here means Signup would succeed.
-        var save = Mgr.saveMgr.Load<PlayerRecordInfo>() as PlayerRecordInfo;
+        var save = Mgr.saveMgr.Load<PlayerRecordInfo>();
         if (string.IsNullOrEmpty(save.lastSignupDate))
         {
             return true;
@@ -152,7 +152,7 @@ public class PlayerStatic
     /// </summary>
     public static void SaveLoginTime()
     {
-        var save = Mgr.saveMgr.Load<PlayerRecordInfo>() as PlayerRecordInfo;
+        var save = Mgr.saveMgr.Load<PlayerRecordInfo>();
         save.lastOpenGameDate = TimeUtils.GetDateTimeStr();
         save.lastOpenGameTime = MonoSingleton<TimeScaleStatic>.inst.GetAppTime();
         Mgr.saveMgr.Save<PlayerRecordInfo>(save);
@@ -162,7 +162,7 @@ public class PlayerStatic
 
     public static void SaveLogoutTime()
     {
-        var save = Mgr.saveMgr.Load<PlayerRecordInfo>() as PlayerRecordInfo;
+        var save = Mgr.saveMgr.Load<PlayerRecordInfo>();
         save.lastLeaveGameDate = TimeUtils.GetDateTimeStr();
         save.lastLeaveGameTime = MonoSingleton<TimeScaleStatic>.inst.GetAppTime();
         Mgr.saveMgr.Save<PlayerRecordInfo>(save);
@@ -174,7 +174,7 @@ public class PlayerStatic
     /// </summary>
     public static void ClearGameTime()
     {
-        var save = Mgr.saveMgr.Load<PlayerRecordInfo>() as PlayerRecordInfo;
+        var save = Mgr.saveMgr.Load<PlayerRecordInfo>();
         save.lastLeaveGameTime = 0;
         save.lastOpenGameTime = 0;
         Mgr.saveMgr.Save<PlayerRecordInfo>(save);
@@ -185,7 +185,7 @@ public class PlayerStatic
     /// </summary>
     public static TimeSpan GetOfflineTime()
     {
-        var save = Mgr.saveMgr.Load<PlayerRecordInfo>() as PlayerRecordInfo;
+        var save = Mgr.saveMgr.Load<PlayerRecordInfo>();
         var leave = TimeUtils.GetDateTime(save.lastLeaveGameDate);
         var open = TimeUtils.GetDateTime(save.lastOpenGameDate);
         // Measures from the last leave to the last open. It gives a stale value if opening is
@@ -195,7 +195,7 @@ public class PlayerStatic
 
     public static TimeSpan GetLastLeaveGameTime()
     {
-        var save = Mgr.saveMgr.Load<PlayerRecordInfo>() as PlayerRecordInfo;
+        var save = Mgr.saveMgr.Load<PlayerRecordInfo>();
         // Turns the absolute date into a span of its ticks since the start of the calendar, not a
         // duration.
         return new TimeSpan(TimeUtils.GetDateTime(save.lastLeaveGameDate).Ticks);
@@ -203,7 +203,7 @@ public class PlayerStatic
 
     public static TimeSpan GetLastOpenGameTime()
     {
-        var save = Mgr.saveMgr.Load<PlayerRecordInfo>() as PlayerRecordInfo;
+        var save = Mgr.saveMgr.Load<PlayerRecordInfo>();
         return new TimeSpan(TimeUtils.GetDateTime(save.lastOpenGameDate).Ticks);
     }
 
@@ -212,7 +212,7 @@ public class PlayerStatic
     /// </summary>
     public static float GetLastOpenTime()
     {
-        var save = Mgr.saveMgr.Load<PlayerRecordInfo>() as PlayerRecordInfo;
+        var save = Mgr.saveMgr.Load<PlayerRecordInfo>();
         return save.lastOpenGameTime;
     }
 
@@ -221,19 +221,19 @@ public class PlayerStatic
     /// </summary>
     public static float GetLastLeaveTime()
     {
-        var save = Mgr.saveMgr.Load<PlayerRecordInfo>() as PlayerRecordInfo;
+        var save = Mgr.saveMgr.Load<PlayerRecordInfo>();
         return save.lastLeaveGameTime;
     }
 
     public static void SetHasRateUs(bool flag)
     {
-        var save = Mgr.saveMgr.Load<PlayerRecordInfo>() as PlayerRecordInfo;
+        var save = Mgr.saveMgr.Load<PlayerRecordInfo>();
         save.hasRateUs = flag;
         Mgr.saveMgr.Save<PlayerRecordInfo>(save);
     }
     public static bool HasRateUs()
     {
-        var save = Mgr.saveMgr.Load<PlayerRecordInfo>() as PlayerRecordInfo;
+        var save = Mgr.saveMgr.Load<PlayerRecordInfo>();
         return save.hasRateUs;
     }
 
@@ -242,7 +242,7 @@ public class PlayerStatic
     /// </summary>
     public static DateTime GetNextRateUsTime()
     {
-        var save = Mgr.saveMgr.Load<PlayerRecordInfo>() as PlayerRecordInfo;
+        var save = Mgr.saveMgr.Load<PlayerRecordInfo>();
         return TimeUtils.GetDateTime(save.nextRateUsDate);
     }
 
@@ -252,7 +252,7 @@ public class PlayerStatic
     /// </summary>
     public static void AddRateTimeAfterHour(float h)
     {
-        var save = Mgr.saveMgr.Load<PlayerRecordInfo>() as PlayerRecordInfo;
+        var save = Mgr.saveMgr.Load<PlayerRecordInfo>();
         save.nextRateUsDate = TimeUtils.GetDateTimeStr(DateTime.Now.AddHours(h));
         Mgr.saveMgr.Save<PlayerRecordInfo>(save);
     }
@@ -262,13 +262,13 @@ public class PlayerStatic
     /// </summary>
     public static bool HasNotification()
     {
-        var save = Mgr.saveMgr.Load<PlayerRecordInfo>() as PlayerRecordInfo;
+        var save = Mgr.saveMgr.Load<PlayerRecordInfo>();
         return save.hasNotification;
     }
 
     public static void SetNotification(bool flag)
     {
-        var save = Mgr.saveMgr.Load<PlayerRecordInfo>() as PlayerRecordInfo;
+        var save = Mgr.saveMgr.Load<PlayerRecordInfo>();
         save.hasNotification = flag;
         Mgr.saveMgr.Save<PlayerRecordInfo>(save);
     }

@@ -55,20 +55,20 @@ public class QuestModel
     {
         List<QuestProgress> infos = new List<QuestProgress>(this.info.currentQuests);
         // Starting at 0 means an empty progress list yields id 0.
-        int maxIndex = 0;
+        int nextId = 0;
         for (int i = 0; i < infos.Count; i++)
         {
-            if (infos[i].id >= maxIndex)
+            if (infos[i].id >= nextId)
             {
-                maxIndex = infos[i].id + 1;
+                nextId = infos[i].id + 1;
             }
         }
 
         for (int i = 0; i < datas.Count; i++)
         {
-            if (this.datas[i].Id == maxIndex)
+            if (this.datas[i].Id == nextId)
             {
-                return maxIndex;
+                return nextId;
             }
 
         }

@@ -322,7 +322,7 @@ public class SaveStatic
     {
         return GetPlayerInfo().sumWatchedVideoNum;
     }
-    static public void SetRemainDoubleRewardSec(DateTime time)
+    static public void SetStopDoubleRewardTime(DateTime time)
     {
         GetPlayerInfo().stopDoubleRewardTime = TimeUtils.GetDateTimeStr(time);
     }
@@ -389,8 +389,8 @@ public class SaveStatic
     /// </summary>
     static public BigInteger GetShopProfitById(int id)
     {
-        int vlOff = IsRemainDoubleReward() ? 2 : 1;
-        return NumberUtils.Mutifloat(GetCurrentTownModel().GetShopProfitById(id), GetDiamondProfitAdd() + 1) * new BigInteger(vlOff);
+        int doubleMultiplier = IsRemainDoubleReward() ? 2 : 1;
+        return NumberUtils.Mutifloat(GetCurrentTownModel().GetShopProfitById(id), GetDiamondProfitAdd() + 1) * new BigInteger(doubleMultiplier);
     }
 
     static public float GetIncreasePrecent(eDiamondType t, int lv)
@@ -533,16 +533,16 @@ public class SaveStatic
     static public List<ShopModel> GetUnlockedShopModels()
     {
         List<ShopModel> models = GetAllShopModels();
-        List<ShopModel> models1 = new List<ShopModel>();
+        List<ShopModel> unlockedModels = new List<ShopModel>();
         for (int i = 0; i < models.Count; i++)
         {
             if(models[i].IsOpen())
             {
-                models1.Add(models[i]);
+                unlockedModels.Add(models[i]);
             }
         }
 
-        return models1;
+        return unlockedModels;
     }
 
     static public BigInteger GetCurrentShopProfitPerminById(int id)
@@ -553,9 +553,9 @@ public class SaveStatic
     static public BigInteger GetCurrentProfitPreMin()
     {
         // Doubling applies to the per-minute profit, and so to the offline reward built on it.
-        int doubleOffline = IsRemainDoubleReward() ? 2 : 1;
+        int doubleMultiplier = IsRemainDoubleReward() ? 2 : 1;
 
-        return NumberUtils.Mutifloat(GetCurrentTownModel().GetCurrentProfitPreMin(),1 + GetDiamondProfitAdd()) * doubleOffline;
+        return NumberUtils.Mutifloat(GetCurrentTownModel().GetCurrentProfitPreMin(),1 + GetDiamondProfitAdd()) * doubleMultiplier;
     }
 
     static public float GetDiamondProfitAdd()
@@ -680,7 +680,7 @@ public class SaveStatic
     /// </summary>
     static public int GetLimitedOfflineSec()
     {
-        return (int)((float)(HasScholar() ? 600 : 120) * 60);
+        return (HasScholar() ? 600 : 120) * 60;
     }
     static public void SetShopSellLv(int lv, int sellId, int shopId)
     {

@@ -168,10 +168,10 @@ public class ShopUnlockPanel : UIObject
             int id = models[i].GetId();
             string icon = models[i].GetIcon();
             string name = models[i].GetName();
-            string openPossibilityRatio = models[i].GetUnlockCostStr();
+            string unlockCostStr = models[i].GetUnlockCostStr();
             System.Numerics.BigInteger shopCost = models[i].GetUnlockCostBigInt();
             System.Numerics.BigInteger haveCost = SaveStatic.GetCoin();
-            items[i].Set(id, GetShopIcon(icon), name, openPossibilityRatio, OnClickUnlock);
+            items[i].Set(id, GetShopIcon(icon), name, unlockCostStr, OnClickUnlock);
             // A shop is offered only in sequence: the first is always eligible, and every later
             // one needs the shop before it to be open.
             items[i].SetHasBought(models[i].IsOpen(),

@@ -38,9 +38,9 @@ public class SingleShopUnlockPanel : UIObject
         unlockCost = model.GetUnlockCostBigInt();
 
         // The chosen localized string is a format string with the shop name put into {0}.
-        string title = SaveStatic.CurrentTownCanUnlockShop(id) ? Mgr.localizationMgr.GetStr("SingleShopUnlockPanelUnlock")  : Mgr.localizationMgr.GetStr("SingleShopUnlockPanelCantUnlock");
+        string infoFormat = SaveStatic.CurrentTownCanUnlockShop(id) ? Mgr.localizationMgr.GetStr("SingleShopUnlockPanelUnlock")  : Mgr.localizationMgr.GetStr("SingleShopUnlockPanelCantUnlock");
             
-        string infoString = string.Format(title, model.GetName());
+        string infoString = string.Format(infoFormat, model.GetName());
         
         this.m_panel.InfoTxt.text = infoString;
         this.m_panel.CoinTxt.text = unlockCost.GetNumStr();

@@ -158,10 +158,10 @@ public class TownCom : BaseFSMCom {
         commander.GoToBirthPoint();
     }
 
-    public void ControlCam(Vector3 pos, bool flag) {
+    public void ControlCam(Vector3 pos, bool instant) {
         ScreenControlCom screenCom = FindObjectOfType<ScreenControlCom>();
         if (screenCom != null) {
-            screenCom.MoveCamToPos(pos, flag);
+            screenCom.MoveCamToPos(pos, instant);
         }
     }
 

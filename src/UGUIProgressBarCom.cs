@@ -29,14 +29,14 @@ public class UGUIProgressBarCom : MonoBehaviour {
 
     void Start()
     {
-        InitBG();
+        InitFgSize();
         InitFG();
     }
     /// <summary>
     /// A width or height of zero means it was not set in the inspector, so the rect size at Start
     /// is used instead.
     /// </summary>
-    private void InitBG()
+    private void InitFgSize()
     {
         if (fgWidth == 0)
         {

@@ -30,8 +30,8 @@ public class UnlockSellerQuest : BaseQuest
     }
     public override string GetInfoTxt()
     {
-        int shop = int.Parse(this.valueStr);
-        string name = SaveStatic.GetShopModelById(shop).GetName();
+        int shopId = int.Parse(this.valueStr);
+        string name = SaveStatic.GetShopModelById(shopId).GetName();
         return string.Format( base.GetInfoTxt(), name);
     }
 

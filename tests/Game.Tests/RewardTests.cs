@@ -35,7 +35,7 @@ public class RewardTests : GameTest
 
         Assert.Equal(new[] { true, false, true }, results);
         Assert.Equal(1, finished);
-        Assert.Equal(1, PlayerStatic.GetTodayWatchRewardADTime());
+        Assert.Equal(1, PlayerStatic.GetTodayWatchRewardADCount());
         Assert.Contains(Umeng.Analytics.events, e => e.StartsWith("RewardVideo_Test "));
 
         // Yesterday's videos do not count for today; today's each count once.
@@ -45,7 +45,7 @@ public class RewardTests : GameTest
         Mgr.adMgr.ShowRewardADOrNoADPass("RewardVideo_Test", results.Add);
         EngineLoop.Step();
         Mgr.adMgr.ShowRewardADOrNoADPass("RewardVideo_Test", results.Add);
-        Assert.Equal(2, PlayerStatic.GetTodayWatchRewardADTime());
+        Assert.Equal(2, PlayerStatic.GetTodayWatchRewardADCount());
     }
 
     [Fact]
