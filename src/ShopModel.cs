@@ -212,7 +212,7 @@ public class ShopModel
   /// </summary>
   public float GetCurrentSellSec(int sellerId)
   {
-    return this.info.sellEmployeeLvs.Length <= sellerId ? this.data.SPersonSec : this.data.SPersonSec - this.data.SPersonSecUp * 100f * (1f - Mathf.Pow(0.97f, this.info.sellEmployeeLvs[sellerId]));
+    return this.info.sellEmployeeLvs.Length <= sellerId ? this.data.SPersonSec : this.GetSellSec(this.info.sellEmployeeLvs[sellerId]);
   }
 
   public float GetSellSec(int lv) => this.data.SPersonSec - this.data.SPersonSecUp * 100f * (1f - Mathf.Pow(0.97f, lv));
